@@ -176,9 +176,9 @@ namespace DemoEditorIDE
 				components.Dispose();
 			// The native teardown runs whether or not disposing is true: demo, then the "RC"
 			// object, then the DLL system.
-			NativeMethods.SGZ_Demo_Free();
-			NativeMethods.SGZ_RC_Destroy();
-			NativeMethods.SGZ_Dll_CloseSystem();
+			Module.ZALRABEX_Demo_Free();
+			Module.ZALRABEX_RC_Destroy();
+			Module.ZALRABEX_Dll_CloseSystem();
 			base.Dispose(disposing);
 		}
 
@@ -268,7 +268,7 @@ namespace DemoEditorIDE
 		// Sets renrolio device aspect based on current config settings
 		private void SetDeviceAspect(string pStrAspect)
 		{
-			NativeMethods.SGZ_Dll_SetDeviceAspect( GetDeviceAspectFloat(pStrAspect) );
+			Module.ZALRABEX_Dll_SetDeviceAspect( GetDeviceAspectFloat(pStrAspect) );
 		}
 
 		private float GetDeviceAspectFloat(string pStrAspect)
@@ -308,7 +308,7 @@ namespace DemoEditorIDE
 				sbyte* pStr = (sbyte*)strPtr.ToPointer();
 				// atof parses the longest numeric prefix of the ANSI string and returns 0.0 when
 				// there is none. Example: "2.5x" gives 2.5, and "abc" gives 0.
-				float f = (float)NativeMethods.atof( pStr );
+				float f = (float)Module.atof( pStr );
 				IntPtr ptr;
 				ptr = new IntPtr( pStr );
 				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
@@ -333,19 +333,19 @@ namespace DemoEditorIDE
 			// -0.01 margin keeps a requested time of 0.0 from being treated the same way.
 			if( fRenderTime < -0.01f )
 			{
-				if(NativeMethods.SGZ_Timer_IsStopped())
+				if(Module.ZALRABEX_Timer_IsStopped())
 				{
 					fRenderTime = m_fStartTime;
 				}
 				else
 				{
-					fRenderTime = NativeMethods.SGZ_Timer_Seconds();
+					fRenderTime = Module.ZALRABEX_Timer_Seconds();
 				}
 			}
 
 			// nFlags is a bit set of ERedrawFlags, so -1 selects every part of the editor.
 			if( ( nFlags & (int)ERedrawFlags.REDRAW_RENDERW ) != 0 )
-				NativeMethods.SGZ_Demo_Render( fRenderTime );
+				Module.ZALRABEX_Demo_Render( fRenderTime );
 
 			if( ( nFlags & (int)ERedrawFlags.REDRAW_TIMEGUIDE ) != 0 )
 				this.TimeGuide.Refresh();
@@ -395,17 +395,17 @@ namespace DemoEditorIDE
 
 		private void TimeGuide_OnChangingTimePos(float fTime)
 		{
-			if( NativeMethods.SGZ_Timer_IsStopped() )
+			if( Module.ZALRABEX_Timer_IsStopped() )
 			{
 				m_fStartTime = fTime;
 			}
-			else if( NativeMethods.SGZ_Timer_IsPaused() )
+			else if( Module.ZALRABEX_Timer_IsPaused() )
 			{
 				// A paused timer is moved by stopping it, restarting it at the new time and
 				// pausing it again. A stopped timer keeps its position only in m_fStartTime.
-				NativeMethods.SGZ_Timer_Stop();
-				NativeMethods.SGZ_Timer_Start( fTime );
-				NativeMethods.SGZ_Timer_Pause();
+				Module.ZALRABEX_Timer_Stop();
+				Module.ZALRABEX_Timer_Start( fTime );
+				Module.ZALRABEX_Timer_Pause();
 			}			
 			this.Timeline.SetTimeVerticalGuide( fTime );
 			this.CurveEditor.SetTimeVerticalGuide( fTime );
@@ -416,24 +416,24 @@ namespace DemoEditorIDE
 		private void TimeGuide_OnBeginChangeTimePos(float fTime)
 		{
 			m_bResumeOnReleaseDrag = false;
-			if( NativeMethods.SGZ_Timer_IsStopped() )
+			if( Module.ZALRABEX_Timer_IsStopped() )
 			{
 				m_fStartTime = fTime;
 			}
-			else if( NativeMethods.SGZ_Timer_IsPaused() )
+			else if( Module.ZALRABEX_Timer_IsPaused() )
 			{
-				NativeMethods.SGZ_Timer_Stop();
-				NativeMethods.SGZ_Timer_Start( fTime );
-				NativeMethods.SGZ_Timer_Pause();
+				Module.ZALRABEX_Timer_Stop();
+				Module.ZALRABEX_Timer_Start( fTime );
+				Module.ZALRABEX_Timer_Pause();
 			}
-			else if( NativeMethods.SGZ_Timer_IsTiming() )
+			else if( Module.ZALRABEX_Timer_IsTiming() )
 			{
 				// If the demo is playing when a drag begins, the timer and sound are paused for
 				// the drag. m_bResumeOnReleaseDrag records this so the end of the drag can restart
 				// playback.
-				NativeMethods.SGZ_Timer_Pause();
+				Module.ZALRABEX_Timer_Pause();
 				m_bResumeOnReleaseDrag = true;
-				NativeMethods.SGZ_Sound_Pause();
+				Module.ZALRABEX_Sound_Pause();
 			}
 			this.Timeline.SetTimeVerticalGuide( fTime );
 			this.CurveEditor.SetTimeVerticalGuide( fTime );
@@ -447,12 +447,12 @@ namespace DemoEditorIDE
 			{
 				// The timer is restarted at the drop time and the sound is moved there before it
 				// resumes, so picture and audio start together.
-				NativeMethods.SGZ_Timer_Stop();
-				NativeMethods.SGZ_Timer_Start( fTime );
-				NativeMethods.SGZ_Sound_SetPlayPos( fTime );
-				NativeMethods.SGZ_Sound_Resume();
+				Module.ZALRABEX_Timer_Stop();
+				Module.ZALRABEX_Timer_Start( fTime );
+				Module.ZALRABEX_Sound_SetPlayPos( fTime );
+				Module.ZALRABEX_Sound_Resume();
 			}
-			if( NativeMethods.SGZ_Timer_IsStopped() )
+			if( Module.ZALRABEX_Timer_IsStopped() )
 			{
 				m_fStartTime = fTime;
 			}
@@ -486,13 +486,13 @@ namespace DemoEditorIDE
 			// time guide redraws binding it to the offsets
 			// set time vertical guide
 			float fTime;
-			if( NativeMethods.SGZ_Timer_IsStopped() )
+			if( Module.ZALRABEX_Timer_IsStopped() )
 			{
 				fTime = m_fStartTime;
 			}
 			else
 			{
-				fTime = NativeMethods.SGZ_Timer_Seconds();
+				fTime = Module.ZALRABEX_Timer_Seconds();
 			}
 			this.Timeline.SetTimeVerticalGuide( fTime );
 			this.TimeGuide.SetTimeVerticalGuide( fTime );
@@ -535,13 +535,13 @@ namespace DemoEditorIDE
 		{
 			float fTime;
 
-			if( NativeMethods.SGZ_Timer_IsStopped() )
+			if( Module.ZALRABEX_Timer_IsStopped() )
 			{
 				fTime = m_fStartTime;
 			}
 			else
 			{
-				fTime = NativeMethods.SGZ_Timer_Seconds();
+				fTime = Module.ZALRABEX_Timer_Seconds();
 			}
 			fTime += fDeltaTime;
 			// The new position is clamped to [0, timeline length]. Example: at 9.5 s with a 10 s
@@ -551,13 +551,13 @@ namespace DemoEditorIDE
 			else if( fTime > this.Timeline.GetTimeLength() )
 				fTime = this.Timeline.GetTimeLength();
 
-			if( !NativeMethods.SGZ_Timer_IsTiming() ) // stopped or paused?
+			if( !Module.ZALRABEX_Timer_IsTiming() ) // stopped or paused?
 			{
-				if( NativeMethods.SGZ_Timer_IsPaused() )
+				if( Module.ZALRABEX_Timer_IsPaused() )
 				{
-					NativeMethods.SGZ_Timer_Stop();
-					NativeMethods.SGZ_Timer_Start( fTime );
-					NativeMethods.SGZ_Timer_Pause();
+					Module.ZALRABEX_Timer_Stop();
+					Module.ZALRABEX_Timer_Start( fTime );
+					Module.ZALRABEX_Timer_Pause();
 				}
 				else
 				{
@@ -565,7 +565,7 @@ namespace DemoEditorIDE
 				}
 				// The sound position is set even while stopped or paused, so a later play starts
 				// the audio at fTime.
-				NativeMethods.SGZ_Sound_SetPlayPos( fTime );
+				Module.ZALRABEX_Sound_SetPlayPos( fTime );
 				this.TimeGuide.SetTimeVerticalGuide( fTime );
 				this.Timeline.SetTimeVerticalGuide( fTime );
 				this.CurveEditor.SetTimeVerticalGuide( fTime );
@@ -576,11 +576,11 @@ namespace DemoEditorIDE
 			{
 				// While playing, the sound is paused before it is moved and resumed afterwards.
 				// The timer is then restarted at fTime.
-				NativeMethods.SGZ_Sound_Pause();
-				NativeMethods.SGZ_Sound_SetPlayPos( fTime );
-				NativeMethods.SGZ_Sound_Resume();
-				NativeMethods.SGZ_Timer_Stop();
-				NativeMethods.SGZ_Timer_Start( fTime );
+				Module.ZALRABEX_Sound_Pause();
+				Module.ZALRABEX_Sound_SetPlayPos( fTime );
+				Module.ZALRABEX_Sound_Resume();
+				Module.ZALRABEX_Timer_Stop();
+				Module.ZALRABEX_Timer_Start( fTime );
 				this.TimeGuide.SetTimeVerticalGuide( fTime );
 				this.Timeline.SetTimeVerticalGuide( fTime );
 				this.CurveEditor.SetTimeVerticalGuide( fTime );
@@ -596,7 +596,7 @@ namespace DemoEditorIDE
 			unsafe
 			{
 				sbyte *strres = (sbyte*)strPtr.ToPointer();
-				NativeMethods.SGZ_FX_DemoFXReload( NativeMethods.SGZ_FX_GetDemoFXIndexByName( strres ) );
+				Module.ZALRABEX_FX_DemoFXReload( Module.ZALRABEX_FX_GetDemoFXIndexByName( strres ) );
 				IntPtr ptr;
 				ptr = new IntPtr( strres );
 				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
@@ -612,7 +612,7 @@ namespace DemoEditorIDE
 			unsafe
 			{
 				sbyte *strres = (sbyte*)strPtr.ToPointer();
-				NativeMethods.SGZ_Res_ReloadDemoResource( NativeMethods.SGZ_Res_GetDemoResourceIndexByName( strres ) );
+				Module.ZALRABEX_Res_ReloadDemoResource( Module.ZALRABEX_Res_GetDemoResourceIndexByName( strres ) );
 				IntPtr ptr;
 				ptr = new IntPtr( strres );
 				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
@@ -631,16 +631,16 @@ namespace DemoEditorIDE
 			{
 				sbyte *namestrres = (sbyte*)nameStrPtr.ToPointer();
 				sbyte *clsstrres = (sbyte*)clsStrPtr.ToPointer();
-				bool bNeedsAdditionalPath = NativeMethods.SGZ_Res_NeedsAdditionalPath( clsstrres );
-				nIndex = NativeMethods.SGZ_Res_GetDemoResourceIndexByName( namestrres );
+				bool bNeedsAdditionalPath = Module.ZALRABEX_Res_NeedsAdditionalPath( clsstrres );
+				nIndex = Module.ZALRABEX_Res_GetDemoResourceIndexByName( namestrres );
 
 				// A size query with a null buffer returns the length. One byte is added for the
 				// terminator, and a second call fills the buffer. These buffers come from the
 				// native new and must go back through the native delete, not FreeHGlobal.
-				sbyte *fileres = (sbyte*)NativeMethods.@new( (uint)NativeMethods.SGZ_Res_GetDemoResourceFile( nIndex, null ) + 1 );
-				NativeMethods.SGZ_Res_GetDemoResourceFile( nIndex, fileres );
-				sbyte *addpathres = (sbyte*)NativeMethods.@new( (uint)NativeMethods.SGZ_Res_GetDemoResourceAddPath( nIndex, null ) + 1 );
-				NativeMethods.SGZ_Res_GetDemoResourceAddPath( nIndex, addpathres );
+				sbyte *fileres = (sbyte*)Module.@new( (uint)Module.ZALRABEX_Res_GetDemoResourceFile( nIndex, null ) + 1 );
+				Module.ZALRABEX_Res_GetDemoResourceFile( nIndex, fileres );
+				sbyte *addpathres = (sbyte*)Module.@new( (uint)Module.ZALRABEX_Res_GetDemoResourceAddPath( nIndex, null ) + 1 );
+				Module.ZALRABEX_Res_GetDemoResourceAddPath( nIndex, addpathres );
 
 				// The resource is read by index from the name on the selected node, and its class
 				// comes from the parent node, so the selected node must be a resource under a
@@ -659,7 +659,7 @@ namespace DemoEditorIDE
 
 					// The tree label changes only when the native configuration accepts the new
 					// values.
-					if( NativeMethods.SGZ_Res_ConfigDemoResource( nIndex, nameres2, fileres2, addpathres2 ) )
+					if( Module.ZALRABEX_Res_ConfigDemoResource( nIndex, nameres2, fileres2, addpathres2 ) )
 					{
 						// Apply changes in dlg if open
 						this.TreeResConfig.SelectedNode.Text = m_pFrmConfigResource.GetResourceName();
@@ -683,8 +683,8 @@ namespace DemoEditorIDE
 					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
 				}
 
-				NativeMethods.delete( fileres );
-				NativeMethods.delete( addpathres );
+				Module.delete( fileres );
+				Module.delete( addpathres );
 
 				IntPtr ptr;
 				ptr = new IntPtr( namestrres );
@@ -705,7 +705,7 @@ namespace DemoEditorIDE
 			this.TabBottom.SelectedIndex = 0;		
 			// The native demo is freed before the timeline is cleared, which is why the erase
 			// handler does nothing for bFromDeleteAll.
-			NativeMethods.SGZ_Demo_Free();
+			Module.ZALRABEX_Demo_Free();
 			this.m_strCurrentDemoFile = "";
 			this.menuFileSave.Enabled = false;
 			ResetFXParamTree("");
@@ -716,7 +716,7 @@ namespace DemoEditorIDE
 			this.Timeline.SetLayerShowAll();
 			// Native demo parameters go back to fixed values and the preview is drawn at time 0,
 			// leaving an empty scene on screen.
-			NativeMethods.SGZ_Demo_SetParameters( 60.0f, 800, 600, 1, 0.5f, 0.5f, 1.0f, 1.0f );
+			Module.ZALRABEX_Demo_SetParameters( 60.0f, 800, 600, 1, 0.5f, 0.5f, 1.0f, 1.0f );
 			UpdateEditor( 0.0f, -1 );
 			this.PanelRender.Refresh();
 		}
@@ -786,7 +786,7 @@ namespace DemoEditorIDE
 			unsafe
 			{
 				sbyte *str = (sbyte*)strPtr.ToPointer();
-				NativeMethods.SGZ_Demo_Save( str );
+				Module.ZALRABEX_Demo_Save( str );
 				IntPtr ptr;
 				ptr = new IntPtr( str );
 				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
@@ -824,12 +824,12 @@ namespace DemoEditorIDE
 			int i = 0;
 			// The resource count is read again on every pass. With no resources the loop body does
 			// not run at all.
-			if( 0 < NativeMethods.SGZ_Res_GetDemoResourceCount() )
+			if( 0 < Module.ZALRABEX_Res_GetDemoResourceCount() )
 			{
 				do{
-					NativeMethods.SGZ_Res_ReloadDemoResource(i);
+					Module.ZALRABEX_Res_ReloadDemoResource(i);
 					i++;
-				} while( i < NativeMethods.SGZ_Res_GetDemoResourceCount() );
+				} while( i < Module.ZALRABEX_Res_GetDemoResourceCount() );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -840,18 +840,18 @@ namespace DemoEditorIDE
 			float fOffsetTime;
 
 			// update data: this is needed in case the current effect data has not yet been rendered
-			if( NativeMethods.SGZ_Timer_IsStopped() )
+			if( Module.ZALRABEX_Timer_IsStopped() )
 			{
 				fOffsetTime = m_fStartTime;
 			}
 			else
 			{
-				fOffsetTime = NativeMethods.SGZ_Timer_Seconds();
+				fOffsetTime = Module.ZALRABEX_Timer_Seconds();
 			}
 
 			// The fullscreen run starts from the current playback position: the stored start time
 			// while stopped, otherwise the timer's clock.
-			NativeMethods.SGZ_Demo_FullRender( this.PanelRenderContainer.Handle.ToInt32(), this.PanelRenderContainer.ClientSize.Width, this.PanelRenderContainer.ClientSize.Height, fOffsetTime, 0, this.m_nAVIFramerate );		
+			Module.ZALRABEX_Demo_FullRender( this.PanelRenderContainer.Handle.ToInt32(), this.PanelRenderContainer.ClientSize.Width, this.PanelRenderContainer.ClientSize.Height, fOffsetTime, 0, this.m_nAVIFramerate );		
 		}
 
 		private void menuDemoRenderToAvi_Click(object sender, System.EventArgs e)
@@ -864,9 +864,9 @@ namespace DemoEditorIDE
 		private void menuDemoReloadAllData_Click(object sender, System.EventArgs e)
 		{
 			// A reload is skipped when the demo has neither effects nor resources.
-			if( NativeMethods.SGZ_FX_GetDemoFXCount() > 0 || NativeMethods.SGZ_Res_GetDemoResourceCount() > 0 )
+			if( Module.ZALRABEX_FX_GetDemoFXCount() > 0 || Module.ZALRABEX_Res_GetDemoResourceCount() > 0 )
 			{
-				NativeMethods.SGZ_Demo_Reload();
+				Module.ZALRABEX_Demo_Reload();
 				UpdateEditor( -1.0f, -1 );
 			}
 		}
@@ -893,7 +893,7 @@ namespace DemoEditorIDE
 		{
 			// Layout of the render container is suspended while the view is attached, before the
 			// toggle. m_bLayoutSuspended keeps track of that state.
-			if( NativeMethods.SGZ_Demo_IsAttached() )
+			if( Module.ZALRABEX_Demo_IsAttached() )
 			{
 				this.PanelRenderContainer.SuspendLayout();
 				m_bLayoutSuspended = true;
@@ -903,7 +903,7 @@ namespace DemoEditorIDE
 				this.PanelRenderContainer.ResumeLayout();
 				m_bLayoutSuspended = false;
 			}
-			NativeMethods.SGZ_Demo_ToggleAttach( this.PanelRenderContainer.Handle.ToInt32() );
+			Module.ZALRABEX_Demo_ToggleAttach( this.PanelRenderContainer.Handle.ToInt32() );
 			UpdateEditor( -1.0f, -1 );
 		}
 
@@ -952,7 +952,7 @@ namespace DemoEditorIDE
 				unsafe
 				{
 					sbyte *str = (sbyte*)strPtr.ToPointer();
-					NativeMethods.SGZ_FX_DemoFXRemove( str );
+					Module.ZALRABEX_FX_DemoFXRemove( str );
 					IntPtr ptr;
 					ptr = new IntPtr( str );
 					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
@@ -987,7 +987,7 @@ namespace DemoEditorIDE
 		private void Timeline_OnShowLayer(int nLayer, bool bShow)
 		{
 			// Call managed EDLL function for hiding every effect in the current or target layer
-			NativeMethods.SGZ_Demo_ShowLayer( nLayer, bShow );
+			Module.ZALRABEX_Demo_ShowLayer( nLayer, bShow );
 
 			// update 
 			UpdateEditor( -1.0f, -1 );
@@ -1015,7 +1015,7 @@ namespace DemoEditorIDE
 			{
 				sbyte *pClsStr = (sbyte*)clsStrPtr.ToPointer();
 
-				bool bNeedsAdditionalPath = NativeMethods.SGZ_Res_NeedsAdditionalPath( pClsStr );
+				bool bNeedsAdditionalPath = Module.ZALRABEX_Res_NeedsAdditionalPath( pClsStr );
 
 				// configure dialog box
 				m_pFrmConfigResource.Init( "", "", "", bNeedsAdditionalPath );
@@ -1032,7 +1032,7 @@ namespace DemoEditorIDE
 					sbyte *pAddpathStr = (sbyte*)addpathStrPtr.ToPointer();
 
 					// add to demo
-					if( NativeMethods.SGZ_Res_AddDemoResource( pClsStr, pNameStr, pFileStr, pAddpathStr ) == bSucceeded )
+					if( Module.ZALRABEX_Res_AddDemoResource( pClsStr, pNameStr, pFileStr, pAddpathStr ) == bSucceeded )
 					{
 						// configure resource tree as needed
 						int i = 0;
@@ -1130,7 +1130,7 @@ namespace DemoEditorIDE
 					pStrRet = pStrName + " #" + nNum.ToString();
 					IntPtr strPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi( pStrRet );
 					sbyte *pStr = (sbyte*)strPtr.ToPointer();
-					if( NativeMethods.SGZ_FX_GetDemoFXIndexByName( pStr ) == -1 )
+					if( Module.ZALRABEX_FX_GetDemoFXIndexByName( pStr ) == -1 )
 					{
 						bOk = true;
 					}
@@ -1161,10 +1161,10 @@ namespace DemoEditorIDE
 				sbyte *pFXName = (sbyte*)nameStrPtr.ToPointer();
 
 				// Add to demo
-				NativeMethods.SGZ_FX_AddDemoFX( pEffectName, pFXName );
+				Module.ZALRABEX_FX_AddDemoFX( pEffectName, pFXName );
 
 				// setup FX time, layer
-				NativeMethods.SGZ_FX_SetDemoFXParameters( NativeMethods.SGZ_FX_GetDemoFXIndexByName( pFXName ), Timeline.PixelsToTime(m_pNewTimeSlice.nBegin), 
+				Module.ZALRABEX_FX_SetDemoFXParameters( Module.ZALRABEX_FX_GetDemoFXIndexByName( pFXName ), Timeline.PixelsToTime(m_pNewTimeSlice.nBegin), 
 					Timeline.PixelsToTime(m_pNewTimeSlice.nEnd), m_pNewTimeSlice.nLayer );
 
 				// new node slice
@@ -1199,8 +1199,8 @@ namespace DemoEditorIDE
 				sbyte *pVar = (sbyte*)varStrPtr.ToPointer();
 				sbyte *pStr = (sbyte*)valStrPtr.ToPointer();
 
-				int nVar = NativeMethods.SGZ_Var_GetFXVarIndexByName( pFX, pVar );
-				NativeMethods.SGZ_Var_SetFXVarValue( pFX, nVar, pStr );
+				int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
+				Module.ZALRABEX_Var_SetFXVarValue( pFX, nVar, pStr );
 
 				IntPtr ptr;
 				ptr = new IntPtr( pFX );
@@ -1229,8 +1229,8 @@ namespace DemoEditorIDE
 				sbyte *pVar = (sbyte*)varStrPtr.ToPointer();
 				sbyte *pStr = (sbyte*)valStrPtr.ToPointer();
 
-				int nVar = NativeMethods.SGZ_Var_GetFXVarIndexByName( pFX, pVar );
-				NativeMethods.SGZ_Var_SetFXVarValue( pFX, nVar, pStr );
+				int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
+				Module.ZALRABEX_Var_SetFXVarValue( pFX, nVar, pStr );
 
 				IntPtr ptr;
 				ptr = new IntPtr( pFX );
@@ -1258,8 +1258,8 @@ namespace DemoEditorIDE
 				sbyte *pVar = (sbyte*)varStrPtr.ToPointer();
 				sbyte *pStr = (sbyte*)valStrPtr.ToPointer();
 
-				int nVar = NativeMethods.SGZ_Var_GetFXVarIndexByName( pFX, pVar );
-				NativeMethods.SGZ_Var_SetFXVarValue( pFX, nVar, pStr );
+				int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
+				Module.ZALRABEX_Var_SetFXVarValue( pFX, nVar, pStr );
 
 				IntPtr ptr;
 				ptr = new IntPtr( pFX );
@@ -1288,8 +1288,8 @@ namespace DemoEditorIDE
 
 				// Resource parameters are looked up and set through the Res functions, not the Var
 				// functions used for the other parameter kinds.
-				int nVar = NativeMethods.SGZ_Res_GetFXResourceIndexByName( pFX, pVar );
-				NativeMethods.SGZ_Res_SetFXResourceValue( pFX, nVar, pResStr );
+				int nVar = Module.ZALRABEX_Res_GetFXResourceIndexByName( pFX, pVar );
+				Module.ZALRABEX_Res_SetFXResourceValue( pFX, nVar, pResStr );
 
 				IntPtr ptr;
 				ptr = new IntPtr( pFX );
@@ -1316,9 +1316,9 @@ namespace DemoEditorIDE
 			// All pointers passed to the native evaluation are freed as soon as it returns, so
 			// they are valid only for the duration of the call. The output buffer belongs to the
 			// caller and holds nValues floats between fStartTime and fEndTime.
-			int nVar = NativeMethods.SGZ_Var_GetFXVarIndexByName( pFX, pVar );
+			int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
 
-			NativeMethods.SGZ_Var_EvaluateColorCurve( pFX, nVar, pfValuesOut, nValues, fStartTime, fEndTime );
+			Module.ZALRABEX_Var_EvaluateColorCurve( pFX, nVar, pfValuesOut, nValues, fStartTime, fEndTime );
 
 			IntPtr ptr;
 			ptr = new IntPtr( pFX );
@@ -1337,7 +1337,7 @@ namespace DemoEditorIDE
 			sbyte *pFX = (sbyte*)fxStrPtr.ToPointer();
 			sbyte *pVar = (sbyte*)varStrPtr.ToPointer();
 
-			int nVar = NativeMethods.SGZ_Var_GetFXVarIndexByName( pFX, pVar );
+			int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
 
 			IntPtr funcStrPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi( this.CurveEditor.GetVarInfo().m_strFunction );
 			sbyte *pStrFunc = (sbyte*)funcStrPtr.ToPointer();
@@ -1347,7 +1347,7 @@ namespace DemoEditorIDE
 
 			// The function and operation strings are re-read from the curve editor on every
 			// evaluation, so a change in them shows up on the next redraw.
-			NativeMethods.SGZ_Var_EvaluateNumericCurve( pFX, nVar, pfFinalValuesOut, pfCurveValuesOut, pfFunctionValuesOut, nValues, fStartTime, fEndTime, pStrFunc, pStrOp );
+			Module.ZALRABEX_Var_EvaluateNumericCurve( pFX, nVar, pfFinalValuesOut, pfCurveValuesOut, pfFunctionValuesOut, nValues, fStartTime, fEndTime, pStrFunc, pStrOp );
 
 			IntPtr ptr3;
 			ptr3 = new IntPtr( pFX );
