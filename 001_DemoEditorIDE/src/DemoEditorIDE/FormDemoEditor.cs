@@ -835,7 +835,7 @@ namespace DemoEditorIDE
 		}
 
 		// Runs a fullscreen demo
-		private void menuDemoRunPreview_Click(object sender, System.EventArgs e)
+		private unsafe void menuDemoRunPreview_Click(object sender, System.EventArgs e)
 		{
 			float fOffsetTime;
 
@@ -851,7 +851,7 @@ namespace DemoEditorIDE
 
 			// The fullscreen run starts from the current playback position: the stored start time
 			// while stopped, otherwise the timer's clock.
-			Module.ZALRABEX_Demo_FullRender( this.PanelRenderContainer.Handle.ToInt32(), this.PanelRenderContainer.ClientSize.Width, this.PanelRenderContainer.ClientSize.Height, fOffsetTime, 0, this.m_nAVIFramerate );		
+			Module.ZALRABEX_Demo_FullRender( this.PanelRenderContainer.Handle.ToInt32(), this.PanelRenderContainer.ClientSize.Width, this.PanelRenderContainer.ClientSize.Height, fOffsetTime, null, this.m_nAVIFramerate );		
 		}
 
 		private void menuDemoRenderToAvi_Click(object sender, System.EventArgs e)
