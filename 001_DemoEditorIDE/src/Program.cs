@@ -1,6 +1,9 @@
 using System;
 using System.Windows.Forms;
 
+// The tests drive the editor through Module, as the program does
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DemoEditorTests")]
+
 internal static class Program
 {
 	[STAThread]

@@ -964,7 +964,7 @@ namespace DemoEditorIDE
 		// Called from Timeline for a new time slice created
 		private void Timeline_OnNewTimeSlice(CustomTimeline.CTimeSliceNode pNewNode)
 		{
-			// do not add right now, this is async, show the context menu first
+			// do not add right now, show the context menu of effect classes; its choice may be handled before or after Show returns
 
 			// get mouse coords
 			Point ptScreen = System.Windows.Forms.Control.MousePosition;
@@ -972,15 +972,15 @@ namespace DemoEditorIDE
 			// then get delta vector between parent window and the render window. this is equivalent for both client areas
 			Point ptWin = this.Timeline.PointToClient( ptScreen );
 
-			// The slice's pixel range and layer are kept in m_pNewTimeSlice for OnCreateEffect.
-			this.MenuEffects.Show( this.Timeline, ptWin );
-
 			// Copy stuff to the Editor attribute, so that we will be able to retrieve it when the effect is actually added
 			// after dialog box selections
 			m_pNewTimeSlice.CopyFrom( pNewNode );
 
 			// and then delete the FIXED recently added slice node with the default name. OnCreateEffect will add it with the proper name
 			Timeline.DeleteLastTimeSlice();
+
+			// The slice's pixel range and layer are kept in m_pNewTimeSlice for OnCreateEffect.
+			this.MenuEffects.Show( this.Timeline, ptWin );
 		}
 
 		// Called from Timeline for show/hide layer
