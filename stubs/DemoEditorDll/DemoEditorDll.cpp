@@ -524,7 +524,16 @@ extern "C" {
 // ---- system and rendering (nothing is drawn) ----
 
 cbool ZALRABEX_Dll_InitSystem(cbool) { return 1; }
-cbool ZALRABEX_Dll_CloseSystem() { return 1; }
+// Ending the system drops the demo, the copy buffers and the timer
+cbool ZALRABEX_Dll_CloseSystem()
+{
+    g_demo = Demo();
+    g_fxCopied = false;
+    g_copiedVarKind = -1;
+    g_timer = STOPPED;
+    g_timerBase = 0;
+    return 1;
+}
 cbool ZALRABEX_Dll_SetDeviceAspect(float fAspect) { g_aspect = fAspect; return 1; }
 cbool ZALRABEX_RC_Create(int, cbool) { return 1; }
 cbool ZALRABEX_RC_Destroy() { return 1; }
