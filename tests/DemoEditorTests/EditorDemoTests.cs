@@ -38,8 +38,8 @@ namespace DemoEditorTests
 				ed.Call("SetDemoLength", 30.0f);
 				Module.ZALRABEX_Demo_SetParameters(30.0f, 640, 480, 0, 0.5f, 0.5f, 1.0f, 1.0f);
 
-				ed.Get<SaveFileDialog>("saveDemoFileDialog").FileName = strFile;
-				Editor.Answer(f => { }, DialogResult.OK);
+				File.Delete(strFile);
+				Editor.AnswerDialog(ed.Get<SaveFileDialog>("saveDemoFileDialog"), "openSaveButton", strFile);
 				ed.Click("menuFileSaveAs_Click");
 				Assert.True(ed.Get<MenuItem>("menuFileSave").Enabled);
 

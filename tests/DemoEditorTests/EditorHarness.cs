@@ -60,34 +60,36 @@ namespace DemoEditorTests
 		{
 			if (!Form.IsDisposed)
 			{
-				Answer(f => { }, DialogResult.No);
+				// An empty demo asks nothing: the answer must not wait for the next test's dialog
+				Timer timer = Answer(f => { }, DialogResult.No);
 				Form.Close();
+				timer.Stop();
 				Form.Dispose();
 			}
 			File.Delete(ConfigFile);
 		}
 
 		// Answers the next modal dialog: fills it, then closes it with the result
-		public static void Answer(Action<Form> fill, DialogResult result)
+		public static Timer Answer(Action<Form> fill, DialogResult? result)
 		{
 			Timer timer = new Timer();
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				Form[] forms = new Form[Application.OpenForms.Count];
-				Application.OpenForms.CopyTo(forms, 0);
-				foreach (Form f in forms)
+				foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
 				{
 					if (f.Modal)
 					{
 						timer.Stop();
 						fill(f);
-						f.DialogResult = result;
+						if (result.HasValue)
+							f.DialogResult = result.Value;
 						return;
 					}
 				}
 			};
 			timer.Start();
+			return timer;
 		}
 
 		// An effect made the way a drag on the timeline makes it: the new slice kept, then a class picked in the effect menu
@@ -124,7 +126,21 @@ namespace DemoEditorTests
 
 		public static T Private<T>(object pObject, string strField)
 		{
-			return (T)pObject.GetType().GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pObject);
+			Type t = pObject.GetType();
+			while (t.GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+				t = t.BaseType;
+			return (T)t.GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pObject);
+		}
+
+		// Answers one of Mono's own dialogs (file, color) through its button, after typing a file name if one is given
+		public static void AnswerDialog(CommonDialog pDialog, string strButton, string strFileName = null)
+		{
+			Answer(f =>
+			{
+				if (strFileName != null)
+					Private<ComboBox>(pDialog, "fileNameComboBox").Text = strFileName;
+				Private<Button>(pDialog, strButton).PerformClick();
+			}, null);
 		}
 
 		public static T Control<T>(Form f, string strField)

@@ -88,10 +88,13 @@ namespace DemoEditorTests
 				Assert.Equal("0 0 0", Engine.Value(strFX, "Tint", 1.0f));
 				// Recolor the first node white by double-click: the curve runs from white to black
 				CustomColorEditor color = ed.Get<CustomColorEditor>("ColorEditor");
-				Editor.Private<ColorDialog>(color, "colorDialog").Color = Color.White;
-				Editor.Answer(f => { }, DialogResult.OK);
+				ColorDialog dialog = Editor.Private<ColorDialog>(color, "colorDialog");
+				Editor.Answer(f =>
+				{
+					Editor.Private<Panel>(dialog, "selectedColorPanel").BackColor = Color.White;
+					Editor.Private<Button>(dialog, "okButton").PerformClick();
+				}, null);
 				Editor.Mouse(color, "OnMouseDown", color.LeftMargin + color.PixelsToWindow(0), 30, 2);
-				Editor.Private<ColorDialog>(color, "colorDialog").Color = Color.White;
 				typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(color, new object[] { EventArgs.Empty });
 				Assert.Equal("1 1 1", Engine.Value(strFX, "Tint", 0.0f));
 			}
