@@ -32,6 +32,9 @@ namespace DemoEditorTests
 			{
 				CustomTimeline timeline = ed.Get<CustomTimeline>("Timeline");
 				string strFX = ed.CreateEffect("Sprite", 50, 150, 2);
+				TreeView parameters = ed.Get<TreeView>("TreeFXConfig");
+				parameters.SelectedNode = parameters.Nodes.Find("Caption", true)[0];
+				ed.Get<DlgEditString>("m_pDlgEditString").SetString("Kept");
 				AddResource(ed, "Texture", "Wood", "wood.png");
 				timeline.SetLayerShowState(3, false);
 				ed.Call("Timeline_OnShowLayer", 3, false);
@@ -52,6 +55,7 @@ namespace DemoEditorTests
 				Assert.True((bool)ed.Call("OpenDemo", strFile));
 				CustomTimeline.CTimeSliceNode slice = (CustomTimeline.CTimeSliceNode)Assert.Single(Slices(ed));
 				Assert.Equal(new object[] { strFX, 50, 150, 2 }, new object[] { slice.pStrName, slice.nBegin, slice.nEnd, slice.nLayer });
+				Assert.Equal("Kept", Engine.Value(strFX, "Caption", 0.0f));
 				Assert.Equal("Wood", ed.Get<TreeView>("TreeResConfig").Nodes[0].Nodes[0].Text);
 				Assert.False(timeline.GetLayerShowState(3));
 				Assert.Equal(30.0f, timeline.GetTimeLength());
