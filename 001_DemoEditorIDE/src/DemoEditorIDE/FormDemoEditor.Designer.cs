@@ -144,9 +144,9 @@ namespace DemoEditorIDE
 			// PanelTopLeftContainer
 			// 
 			this.PanelTopLeftContainer.Controls.AddRange(new System.Windows.Forms.Control[] {
-				this.PanelFXConfigContainer,
+				this.PanelResContainer,
 				this.SplitterTopLeft,
-				this.PanelResContainer});
+				this.PanelFXConfigContainer});
 			this.PanelTopLeftContainer.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.PanelTopLeftContainer.Location = new System.Drawing.Point(0, 0);
 			this.PanelTopLeftContainer.Name = "PanelTopLeftContainer";
@@ -159,7 +159,7 @@ namespace DemoEditorIDE
 				this.TreeFXConfig,
 				this.PanelFXParameters,
 				this.PanelFXConfigTitle});
-			this.PanelFXConfigContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.PanelFXConfigContainer.Dock = System.Windows.Forms.DockStyle.Right;
 			this.PanelFXConfigContainer.Location = new System.Drawing.Point(203, 0);
 			this.PanelFXConfigContainer.Name = "PanelFXConfigContainer";
 			this.PanelFXConfigContainer.Size = new System.Drawing.Size(194, 300);
@@ -178,6 +178,7 @@ namespace DemoEditorIDE
 			// 
 			// PanelFXParameters
 			// 
+			this.PanelFXParameters.AutoScroll = true;
 			this.PanelFXParameters.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.PanelFXParameters.Location = new System.Drawing.Point(0, 210);
 			this.PanelFXParameters.Name = "PanelFXParameters";
@@ -206,8 +207,8 @@ namespace DemoEditorIDE
 			// 
 			// SplitterTopLeft
 			// 
-			this.SplitterTopLeft.Dock = System.Windows.Forms.DockStyle.Left;
-			this.SplitterTopLeft.Location = new System.Drawing.Point(200, 0);
+			this.SplitterTopLeft.Dock = System.Windows.Forms.DockStyle.Right;
+			this.SplitterTopLeft.Location = new System.Drawing.Point(194, 0);
 			this.SplitterTopLeft.MinExtra = 100;
 			this.SplitterTopLeft.MinSize = 100;
 			this.SplitterTopLeft.Name = "SplitterTopLeft";
@@ -220,7 +221,7 @@ namespace DemoEditorIDE
 			this.PanelResContainer.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.TreeResConfig,
 				this.PanelResConfigTitle});
-			this.PanelResContainer.Dock = System.Windows.Forms.DockStyle.Left;
+			this.PanelResContainer.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.PanelResContainer.Location = new System.Drawing.Point(0, 0);
 			this.PanelResContainer.Name = "PanelResContainer";
 			this.PanelResContainer.Size = new System.Drawing.Size(200, 300);
