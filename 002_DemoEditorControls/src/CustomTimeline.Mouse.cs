@@ -242,5 +242,19 @@ namespace DemoEditorControls
 			// Redraw
 			Refresh();
 		}
+
+		/// <summary>
+		/// A plain click on a free spot makes no slice: the empty one started by the press is
+		/// dropped before MouseUp would raise OnNewTimeSlice for it.
+		/// </summary>
+		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
+		{
+			if (m_bMovingIsNewSlice && m_pMovingSlice.nBegin == m_pMovingSlice.nEnd)
+			{
+				m_pArraySlices.Remove(m_pMovingSlice);
+				m_bMovingIsNewSlice = false;
+			}
+			base.OnMouseUp(e);
+		}
 	}
 }

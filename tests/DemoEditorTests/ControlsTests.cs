@@ -68,6 +68,13 @@ namespace DemoEditorTests
 
 			Assert.Equal("65-150@1", string.Format("{0}-{1}@{2}", created.nBegin, created.nEnd, created.nLayer));
 			Assert.Same(created, erased);
+
+			// A plain click makes no slice
+			created = null;
+			Mouse(tl, "MouseDown", 140 + 200, Row(2));
+			Mouse(tl, "MouseUp", 140 + 200, Row(2));
+			Assert.Null(created);
+			Assert.Null(tl.GetMovingTimeSlice());
 		}
 
 		[Fact]
