@@ -644,7 +644,7 @@ namespace DemoEditorIDE
 
 		#region Edit
 		// What Copy, Paste and Delete act on: the effect on the timeline tab, the edited variable's curve on the editor tabs
-		private unsafe void menuEdit_Popup(object sender, System.EventArgs e)
+		private void menuEdit_Popup(object sender, System.EventArgs e)
 		{
 			bool bEffect = m_strCurrentEffect.Length > 0;
 			bool bActive = ( TabBottom.SelectedIndex == 0 ) ? ( bEffect && this.Timeline.GetActiveTimeSlice() != null ) : ( bEffect && m_strCurrentVar.Length > 0 );
