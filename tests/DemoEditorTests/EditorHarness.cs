@@ -111,10 +111,10 @@ namespace DemoEditorTests
 		}
 
 		// Mouse input as Windows Forms hands it to a control
-		public static void Mouse(Control pControl, string strEvent, int x, int y, int nClicks = 1)
+		public static void Mouse(Control pControl, string strEvent, int x, int y, int nClicks = 1, MouseButtons button = MouseButtons.Left)
 		{
 			typeof(Control).GetMethod(strEvent, BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(pControl, new object[] { new MouseEventArgs(MouseButtons.Left, nClicks, x, y, 0) });
+				.Invoke(pControl, new object[] { new MouseEventArgs(button, nClicks, x, y, 0) });
 		}
 
 		public static void Drag(Control pControl, int x0, int y0, int x1, int y1)

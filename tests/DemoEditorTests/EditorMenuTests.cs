@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using DemoEditorControls;
@@ -38,6 +39,32 @@ namespace DemoEditorTests
 				ed.Click("menuContextResourcesRemove_Click");
 				Assert.Empty(tree.Nodes[0].Nodes);
 				Assert.Equal(0, Module.ZALRABEX_Res_GetDemoResourceCount());
+			}
+		}
+
+		[Fact]
+		public void RemoveFromTheContextMenuOfAnOnlyChildLeavesTheTreeWorking()
+		{
+			using (Editor ed = new Editor())
+			{
+				Editor.Answer(f => Editor.Control<TextBox>(f, "textBoxName").Text = "Sans", DialogResult.OK);
+				ed.Call("OnAddResource", new MenuItem("Font"), EventArgs.Empty);
+				TreeView tree = ed.Get<TreeView>("TreeResConfig");
+				tree.Nodes[2].Expand();
+				Rectangle r = tree.Nodes[2].Nodes[0].Bounds;
+
+				// The right button opens the resource menu, and Remove is chosen in its loop
+				ContextMenu menu = ed.Get<ContextMenu>("ContextMenuResources");
+				ed.Form.BeginInvoke((MethodInvoker)delegate
+				{
+					Editor.Private<Control>(menu, "Wnd").Hide();
+					ed.Get<MenuItem>("menuContextResourcesRemove").PerformClick();
+				});
+				Editor.Mouse(tree, "OnMouseDown", r.X + 5, r.Y + 5, 1, MouseButtons.Right);
+				Assert.Empty(tree.Nodes[2].Nodes);
+				Assert.Equal(0, Module.ZALRABEX_Res_GetDemoResourceCount());
+
+				Editor.Mouse(tree, "OnMouseMove", r.X + 5, r.Y + 60, 0, MouseButtons.None);
 			}
 		}
 

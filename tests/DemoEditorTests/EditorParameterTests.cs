@@ -101,6 +101,30 @@ namespace DemoEditorTests
 		}
 
 		[Fact]
+		public void RemovingTheResourceTheOpenDialogShowsTakesItOutOfTheEngineTheTreeAndTheDialog()
+		{
+			using (Editor ed = new Editor())
+			{
+				string strFX = ed.CreateEffect("Sprite", 0, 100, 0);
+				Editor.Answer(f => Editor.Control<TextBox>(f, "textBoxName").Text = "Stone", DialogResult.OK);
+				ed.Call("OnAddResource", new MenuItem("Texture"), EventArgs.Empty);
+				TreeNode slot = Select(ed, "Texture");
+				DlgEditResource dialog = ed.Get<DlgEditResource>("m_pDlgEditResource");
+				dialog.SetActiveResource("Stone");
+
+				TreeView tree = ed.Get<TreeView>("TreeResConfig");
+				tree.SelectedNode = tree.Nodes[0].Nodes[0];
+				ed.Click("menuContextResourcesRemove_Click");
+				Assert.Empty(tree.Nodes[0].Nodes);
+				Assert.Equal(0, Module.ZALRABEX_Res_GetDemoResourceCount());
+				Assert.True(dialog.Visible);
+				Assert.Empty(Editor.Private<ComboBox>(dialog, "comboBox").Items);
+				Assert.Equal("", Engine.ResourceSlot(strFX, "Texture"));
+				Assert.Equal("Texture = ", slot.Text);
+			}
+		}
+
+		[Fact]
 		public void ALockedConstantCannotBecomeACurve()
 		{
 			using (Editor ed = new Editor())

@@ -230,9 +230,17 @@ namespace DemoEditorIDE
 						return;
 				}
 			}
-			// An open resource dialog of the same class loses it too
+			// An open resource dialog of the same class loses it too; it is hidden meanwhile, so that the
+			// selection Mono moves or clears with the item sets nothing
 			if( this.m_pDlgEditResource.Visible && String.Compare( this.m_pDlgEditResource.GetResourceClassName(), pNode.Parent.Text ) == 0 )
+			{
+				this.m_pDlgEditResource.Visible = false;
 				this.m_pDlgEditResource.RemoveResource( pNode.Text );
+				this.m_pDlgEditResource.Visible = true;
+			}
+			// Its class node takes the selection: Mono would select a neighbour, or none for an only
+			// child, and a later mouse move over the tree would then read the missing node
+			this.TreeResConfig.SelectedNode = pNode.Parent;
 			pNode.Remove();
 			UpdateEditor( -1.0f, -1 );
 		}
