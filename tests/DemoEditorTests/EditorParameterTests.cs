@@ -125,6 +125,25 @@ namespace DemoEditorTests
 		}
 
 		[Fact]
+		public void AnotherEffectLeavesNoEditingDialogAndNoCurrentVariable()
+		{
+			using (Editor ed = new Editor())
+			{
+				string strCamera = ed.CreateEffect("Camera", 0, 100, 1);
+				ed.CreateEffect("Sprite", 0, 100, 0);
+				Select(ed, "Alpha");
+				// A click on the other effect's slice
+				CustomTimeline timeline = ed.Get<CustomTimeline>("Timeline");
+				Editor.Mouse(timeline, "OnMouseDown", timeline.PixelsToWindow(50), 22 + 11);
+				Editor.Mouse(timeline, "OnMouseUp", timeline.PixelsToWindow(50), 22 + 11);
+				Assert.Equal(strCamera, ed.Get<string>("m_strCurrentEffect"));
+				Assert.Equal("", ed.Get<string>("m_strCurrentVar"));
+				foreach (string strDialog in new[] { "m_pDlgEditNumerical", "m_pDlgEditColor", "m_pDlgEditString", "m_pDlgEditCombo", "m_pDlgEditResource" })
+					Assert.False(ed.Get<Control>(strDialog).Visible, strDialog);
+			}
+		}
+
+		[Fact]
 		public void ALockedConstantCannotBecomeACurve()
 		{
 			using (Editor ed = new Editor())

@@ -17,6 +17,8 @@ namespace DemoEditorIDE
 			m_strCurrentVar = "";
 			HideEditingDialogs();
 			CloseCurveEditors();
+			// Nothing selected first: Mono selects the next node as the selected one is removed
+			this.TreeFXConfig.SelectedNode = null;
 			this.TreeFXConfig.Nodes.Clear();
 			if( pStrEffect.Length == 0 )
 				return;
