@@ -38,6 +38,10 @@ namespace DemoEditorTests
 				Assert.True(ed.Get<bool>("m_bHoldFXLayer"));
 				Assert.Equal(30, ed.Get<int>("m_nAVIFramerate"));
 				Assert.Equal("16:9", ed.Get<string>("m_strDeviceAspect"));
+				// Quit keeps the window size it was started with
+				ed.Form.Close();
+				string[] kept = File.ReadAllLines(Editor.ConfigFile);
+				Assert.Equal(new[] { "700", "500" }, new[] { kept[1], kept[2] });
 			}
 		}
 

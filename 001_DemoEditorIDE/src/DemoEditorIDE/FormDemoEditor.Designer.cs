@@ -912,6 +912,8 @@ namespace DemoEditorIDE
 			// FormDemoEditor
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			// Not scaled to the font: the window and panel sizes are the ones the configuration keeps
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.ClientSize = new System.Drawing.Size(800, 600);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.PanelBottom,
