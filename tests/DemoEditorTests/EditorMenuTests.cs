@@ -117,6 +117,12 @@ namespace DemoEditorTests
 				Assert.True(ed.Get<bool>("m_bHoldFXLayer"));
 				Assert.Equal("16:9", ed.Get<string>("m_strDeviceAspect"));
 
+				// A ratio not in the list stays when OK is pressed without picking one
+				ed.Set("m_strDeviceAspect", "3:2");
+				Editor.Answer(f => { }, DialogResult.OK);
+				ed.Click("menuOptionsEnvironmentSettings_Click");
+				Assert.Equal("3:2", ed.Get<string>("m_strDeviceAspect"));
+
 				ed.Click("menuOptionsResetConfig_Click");
 				Assert.False(File.Exists(Editor.ConfigFile));
 				Assert.Equal(50, ed.Get<CustomTimeline>("Timeline").LayerCount);

@@ -30,6 +30,8 @@ namespace DemoEditorIDE
 		private System.Windows.Forms.GroupBox groupOpenGL;
 		private System.Windows.Forms.Label labelFBOHeight;
 		private System.Windows.Forms.Label labelFBOWidth;
+		// The ratio Init was given, kept while no listed one is picked
+		private string m_strAspectRatio;
 		/// <summary>
 		/// Erforderliche Designervariable.
 		/// </summary>
@@ -65,6 +67,7 @@ namespace DemoEditorIDE
 			checkBoxMultisampling.Checked = bMultisampling;
 			// FindString matches a prefix without regard to case. If nothing matches it returns
 			// -1, which leaves the combo box with no selection.
+			m_strAspectRatio = pStrAspectRatio;
 			int nIndex = comboBoxAspect.FindString(pStrAspectRatio);
 			comboBoxAspect.SelectedIndex = nIndex;
 			radioRenderFBO.Checked = bUseFBO;
@@ -73,8 +76,12 @@ namespace DemoEditorIDE
 			// Setting a radio button to the state it already has raises no CheckedChanged event.
 			// With bUseFBO false, nothing changes from the designer defaults, so the size boxes
 			// would stay enabled without this explicit call.
+			// Without FBO support only the viewport choice is disabled; multisampling stays.
 			if (!bFBOSupported)
-				groupOpenGL.Enabled = false;
+			{
+				foreach (Control pControl in groupOpenGL.Controls)
+					pControl.Enabled = pControl == checkBoxMultisampling;
+			}
 			else
 				UpdateRadioDependencies();
 
@@ -117,8 +124,10 @@ namespace DemoEditorIDE
 		//-----------------------------------------------------------------------------------
 		public string GetAspectRatio()
 		{
-			// Needs a selected item, such as "16:9"; Init clears the selection when the given
-			// ratio is not in the list.
+			// The selected item, such as "16:9"; Init clears the selection when the given ratio
+			// is not in the list, and that ratio stays until one is picked.
+			if (comboBoxAspect.SelectedItem == null)
+				return m_strAspectRatio;
 			return comboBoxAspect.SelectedItem.ToString();
 		}
 		//-----------------------------------------------------------------------------------
