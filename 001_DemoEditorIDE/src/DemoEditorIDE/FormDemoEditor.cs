@@ -659,14 +659,15 @@ namespace DemoEditorIDE
 
 					// The tree label changes only when the native configuration accepts the new
 					// values.
-					if( Module.ZALRABEX_Res_ConfigDemoResource( nIndex, nameres2, fileres2, addpathres2 ) )
+					bool bAccepted = Module.ZALRABEX_Res_ConfigDemoResource( nIndex, nameres2, fileres2, addpathres2 );
+					if( bAccepted )
 					{
 						// Apply changes in dlg if open
 						this.TreeResConfig.SelectedNode.Text = m_pFrmConfigResource.GetResourceName();
 					}
 
-					// check if dialog visible on a resource of the same class, also apply changes
-					if( this.m_pDlgEditResource.Visible && String.Compare( this.m_pDlgEditResource.GetResourceClassName(), new string(clsstrres) ) == 0 )
+					// check if dialog visible on a resource of the same class, also apply accepted changes
+					if( bAccepted && this.m_pDlgEditResource.Visible && String.Compare( this.m_pDlgEditResource.GetResourceClassName(), new string(clsstrres) ) == 0 )
 					{
 						// The old name is still allocated at this point; it is freed further down.
 						this.m_pDlgEditResource.RenameResource( new string(namestrres), new string(nameres2) );
