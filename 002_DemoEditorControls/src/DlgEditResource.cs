@@ -47,9 +47,8 @@ namespace DemoEditorControls
 		public void RemoveResource ( string pStrValue )
 		{
 			int nRes ;
-			// FindString matches the first item that starts with the text, ignoring case, so a
-			// shorter name can hit a longer one.
-			nRes = comboBox.FindString ( pStrValue ) ; 
+			// Names are matched exactly, so a shorter name never hits a longer one.
+			nRes = comboBox.Items.IndexOf ( pStrValue ) ; 
 			if ( nRes != -1 )
 				comboBox.Items.RemoveAt ( nRes ) ; 
 		}
@@ -57,7 +56,7 @@ namespace DemoEditorControls
 		public void RenameResource ( string pStrOldName, string pStrNewName )
 		{
 			int nRes ;
-			nRes = comboBox.FindString ( pStrOldName ) ; 
+			nRes = comboBox.Items.IndexOf ( pStrOldName ) ; 
 			if ( nRes != -1 )
 				comboBox.Items [ nRes ] = pStrNewName ; 
 		}
@@ -72,7 +71,7 @@ namespace DemoEditorControls
 		public void SetActiveResource(string pStrNewValue)
 		{
 			int nRes ;
-			nRes = comboBox.FindString ( pStrNewValue ) ; 
+			nRes = comboBox.Items.IndexOf ( pStrNewValue ) ; 
 			// Unlike DlgEditCombo, an unknown name leaves the current selection as it is.
 			if ( nRes != -1 )
 				comboBox.SelectedIndex = nRes ;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using DemoEditorControls;
@@ -101,24 +102,35 @@ namespace DemoEditorTests
 		}
 
 		[Fact]
-		public void RemovingTheResourceTheOpenDialogShowsTakesItOutOfTheEngineTheTreeAndTheDialog()
+		public void TheResourceTheOpenDialogShowsIsRenamedAndRemovedInTheEngineTheTreeAndTheDialog()
 		{
 			using (Editor ed = new Editor())
 			{
 				string strFX = ed.CreateEffect("Sprite", 0, 100, 0);
-				Editor.Answer(f => Editor.Control<TextBox>(f, "textBoxName").Text = "Stone", DialogResult.OK);
-				ed.Call("OnAddResource", new MenuItem("Texture"), EventArgs.Empty);
+				// "Stones" is listed first, and "Stone" begins it
+				foreach (string strName in new[] { "Stones", "Stone" })
+				{
+					Editor.Answer(f => Editor.Control<TextBox>(f, "textBoxName").Text = strName, DialogResult.OK);
+					ed.Call("OnAddResource", new MenuItem("Texture"), EventArgs.Empty);
+				}
 				TreeNode slot = Select(ed, "Texture");
 				DlgEditResource dialog = ed.Get<DlgEditResource>("m_pDlgEditResource");
+				ComboBox combo = Editor.Private<ComboBox>(dialog, "comboBox");
 				dialog.SetActiveResource("Stone");
+				Assert.Equal("Stone", Engine.ResourceSlot(strFX, "Texture"));
 
 				TreeView tree = ed.Get<TreeView>("TreeResConfig");
-				tree.SelectedNode = tree.Nodes[0].Nodes[0];
+				tree.SelectedNode = tree.Nodes[0].Nodes[1];
+				Editor.Answer(f => Editor.Control<TextBox>(f, "textBoxName").Text = "Ston", DialogResult.OK);
+				ed.Click("menuContextResourcesProperties_Click");
+				Assert.Equal(new object[] { "Stones", "Ston" }, combo.Items.Cast<object>());
+				Assert.Equal("Ston", Engine.ResourceSlot(strFX, "Texture"));
+
 				ed.Click("menuContextResourcesRemove_Click");
-				Assert.Empty(tree.Nodes[0].Nodes);
-				Assert.Equal(0, Module.ZALRABEX_Res_GetDemoResourceCount());
+				Assert.Single(tree.Nodes[0].Nodes);
+				Assert.Equal(1, Module.ZALRABEX_Res_GetDemoResourceCount());
 				Assert.True(dialog.Visible);
-				Assert.Empty(Editor.Private<ComboBox>(dialog, "comboBox").Items);
+				Assert.Equal(new object[] { "Stones" }, combo.Items.Cast<object>());
 				Assert.Equal("", Engine.ResourceSlot(strFX, "Texture"));
 				Assert.Equal("Texture = ", slot.Text);
 			}

@@ -148,10 +148,7 @@ namespace DemoEditorIDE
 						if( GetEngineString( p => Module.ZALRABEX_Res_GetDemoResourceClassName( i, p ) ) == strClass )
 							this.m_pDlgEditResource.AddResource( GetEngineString( p => Module.ZALRABEX_Res_GetDemoResourceName( i, p ) ) );
 					}
-					// An empty slot selects nothing: the dialog would take "" for the first resource
-					string strResource = GetEngineString( p => Module.ZALRABEX_Res_GetFXResourceValue( pFX.p, nSlot, p ) );
-					if( strResource.Length > 0 )
-						this.m_pDlgEditResource.SetActiveResource( strResource );
+					this.m_pDlgEditResource.SetActiveResource( GetEngineString( p => Module.ZALRABEX_Res_GetFXResourceValue( pFX.p, nSlot, p ) ) );
 					this.m_pDlgEditResource.Visible = true;
 					return;
 				}
