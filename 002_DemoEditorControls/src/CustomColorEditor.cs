@@ -70,9 +70,7 @@ namespace DemoEditorControls
             set
             {
                 m_nXOffset = value;
-                // Update only repaints regions already invalidated; it does not invalidate by
-                // itself.
-                this.Update();
+                this.Refresh();
             }
         }
 
@@ -82,7 +80,7 @@ namespace DemoEditorControls
             set
             {
                 SetZoomLevel(value);
-                this.Update();
+                this.Refresh();
             }
         }
 
@@ -92,7 +90,7 @@ namespace DemoEditorControls
             {
                 m_nLeftMargin = value;
 			    panelOptions.Width = value;
-                this.Update();
+                this.Refresh();
             }
 
             get
@@ -215,7 +213,8 @@ namespace DemoEditorControls
         public string GetInterpolation()
         {
             object pObj = comboBoxInterpolation.SelectedItem;
-            return pObj.ToString();
+            // Init leaves none picked for a name not in the list, which gives ""
+            return Convert.ToString(pObj);
         }
 
 
@@ -419,6 +418,11 @@ namespace DemoEditorControls
 			{
 				if( components != null )
 					components.Dispose();
+				// The back buffer and its Graphics go with the control
+				if( m_pGraphics != null )
+					m_pGraphics.Dispose();
+				if( m_pBitmapBackbuffer != null )
+					m_pBitmapBackbuffer.Dispose();
 			}
 			base.Dispose( disposing );
         }

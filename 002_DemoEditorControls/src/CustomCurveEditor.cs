@@ -137,18 +137,18 @@ namespace DemoEditorControls
 			public int XOffset
 			{
 				get { return m_nXOffset; }
-				set { m_nXOffset = value; Update(); }
+				set { m_nXOffset = value; Refresh(); }
 			}
 
 			public int ZoomLevel			// values from 1 to 5
 			{
 				get { return m_nZoomLevel; }
-				set { SetZoomLevel(value); Update(); }
+				set { SetZoomLevel(value); Refresh(); }
 			}
 
 			public int LeftMargin		// left margin for the key placing (this is right of the Time scroll bar)
 			{
-				set { m_nLeftMargin = value; tabOptions.Width = value; Update(); }
+				set { m_nLeftMargin = value; tabOptions.Width = value; Refresh(); }
 				get { return m_nLeftMargin; }
 			}
 
@@ -494,6 +494,11 @@ namespace DemoEditorControls
 				{
 					if(components != null)
 						components.Dispose();
+					// The back buffer and its Graphics go with the control
+					if( m_pGraphics != null )
+						m_pGraphics.Dispose();
+					if( m_pBitmapBackbuffer != null )
+						m_pBitmapBackbuffer.Dispose();
 				}
 				base.Dispose( disposing );
 			}

@@ -143,6 +143,11 @@ namespace DemoEditorControls
 				{
 					components.Dispose();
 				}
+				// The back buffer and its Graphics go with the control
+				if( m_pGraphics != null )
+					m_pGraphics.Dispose();
+				if( m_pBitmapBackbuffer != null )
+					m_pBitmapBackbuffer.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -528,8 +533,9 @@ namespace DemoEditorControls
 
 				int nMax = m_nTimeguideWidth - Width + m_nRightMargin + m_nLeftMargin;
                 
-				// The scrollbar is only moved when the timeguide is wider than the visible area.
-				if (nMax >= 0)
+				// The scrollbar is only moved when the timeguide is wider than the visible area;
+				// when everything fits, the offset is pinned at 0, as in the scroll handlers.
+				if (nMax > 0)
 				{
 					int nMin = scrollTimeguide.Minimum;
 					int nRange = (scrollTimeguide.Maximum - scrollTimeguide.LargeChange + 1) - scrollTimeguide.Minimum;
@@ -546,6 +552,8 @@ namespace DemoEditorControls
                     // above only survives if the value stays the same.
                     scrollTimeguide.Value = (int) (nRange * fPercent) + nMin;
 				}
+				else
+					m_nXOffset = 0;
 			}
         }
 

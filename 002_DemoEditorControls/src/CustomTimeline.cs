@@ -74,7 +74,7 @@ namespace DemoEditorControls
 			set
 			{
 				m_nLayerCount = value;
-				this.Update();
+				this.Refresh();
 			}
 		}
 
@@ -88,7 +88,7 @@ namespace DemoEditorControls
 			set
 			{
 				m_nXOffset = value;
-				this.Update();
+				this.Refresh();
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace DemoEditorControls
 			set
 			{
 				m_nArea1Width = value;
-				this.Update();
+				this.Refresh();
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace DemoEditorControls
 			set
 			{
 				SetZoomLevel(value);
-				this.Update();
+				this.Refresh();
 			}
 		}
 
@@ -346,7 +346,7 @@ namespace DemoEditorControls
 					Refresh();
 				}
 
-				return false;
+				return pInterestNode != null;
 			}
 
 			return false;
@@ -416,7 +416,7 @@ namespace DemoEditorControls
 					Refresh();
 				}
 
-				return false;
+				return pInterestNode != null;
 			}
 
 			return false;
@@ -859,6 +859,11 @@ namespace DemoEditorControls
 				{
 					components.Dispose();
 				}
+				// The back buffer and its Graphics go with the control
+				if( m_pGraphics != null )
+					m_pGraphics.Dispose();
+				if( m_pBitmapBackbuffer != null )
+					m_pBitmapBackbuffer.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -1112,6 +1117,7 @@ namespace DemoEditorControls
 				StringFormat format = new StringFormat();
 				format.Alignment = StringAlignment.Center;
 				pGraphics.DrawString(pNode.pStrName, Font, Brushes.White, rc, format);
+				format.Dispose();
 			}
 		}
 

@@ -227,6 +227,10 @@ namespace DemoEditorTests
 
 			Assert.Equal(2, co.GetArrayColors().Count);
 			Assert.Equal(3, changes);
+
+			// An interpolation not in the list leaves none picked
+			co.Init(0, 200, 0, null, null, "Cubic");
+			Assert.Equal("", co.GetInterpolation());
 		}
 
 		[Fact]
@@ -255,15 +259,27 @@ namespace DemoEditorTests
 			ce.Init(10, 60, new CustomCurveEditor.CNumericVarInfo());
 			CustomColorEditor co = Make<CustomColorEditor>(600, 232, 120);
 			co.Init(10, 60, 0, null, null, "Linear");
+			CustomTimeguide tg = Make<CustomTimeguide>(600, 60);
+			tg.LeftMargin = 100;
+			tg.SetTimeLength(25.0f);   // 1250 px, and 500 px, the visible width, at 50 ms per pixel
+			int painted = 0;
+			ce.Paint += (o, e) => painted++;
 
 			tl.ZoomLevel = 4;   // 20 -> 10 ms per pixel
 			ce.ZoomLevel = 4;
 			co.ZoomLevel = 1;   // 20 -> 100 ms per pixel
+			tg.ZoomLevel = 2;
 
 			Slice s = tl.GetActiveTimeSlice();
 			Assert.Equal(new[] { 200, 302, 6000 }, new[] { s.nBegin, s.nEnd, tl.GetTimePixelsWidth() });
 			Assert.Equal(100, ((CustomCurveEditor.CKeyNode) ce.GetArrayKeys()[1]).nPos);
 			Assert.Equal(10, ((CustomColorEditor.CColorNode) co.GetArrayColors()[1]).nPos);
+			Assert.Equal(1, painted);
+			// Everything fits: no scrolling, also after zooming in on a short demo
+			Assert.Equal(0, tg.GetXOffset());
+			tg.SetTimeLength(2.0f);
+			tg.ZoomLevel = 3;
+			Assert.Equal(0, tg.GetXOffset());
 		}
 	}
 }
