@@ -51,6 +51,7 @@ namespace DemoEditorTests
 				Assert.Empty(Slices(ed));
 				Assert.Equal(0, Module.ZALRABEX_FX_GetDemoFXCount());
 				Assert.True(timeline.GetLayerShowState(3));
+				Assert.Equal(60.0f, timeline.GetTimeLength());
 
 				Assert.True((bool)ed.Call("OpenDemo", strFile));
 				CustomTimeline.CTimeSliceNode slice = (CustomTimeline.CTimeSliceNode)Assert.Single(Slices(ed));

@@ -718,6 +718,7 @@ namespace DemoEditorIDE
 			// Native demo parameters go back to fixed values and the preview is drawn at time 0,
 			// leaving an empty scene on screen.
 			Module.ZALRABEX_Demo_SetParameters( 60.0f, 800, 600, 1, 0.5f, 0.5f, 1.0f, 1.0f );
+			SetDemoLength( 60.0f );
 			UpdateEditor( 0.0f, -1 );
 			this.PanelRender.Refresh();
 		}
