@@ -1069,6 +1069,7 @@ namespace DemoEditorControls
 						m_fMin = fValue;
 					}
 
+					NotifyCurveChanged();
 					Refresh();
 				}
 			}
@@ -1086,6 +1087,7 @@ namespace DemoEditorControls
 						// the old max stays.
 						m_fMax = fValue;
 					}
+					NotifyCurveChanged();
 					Refresh();
 				}
 			}

@@ -202,6 +202,11 @@ namespace DemoEditorTests
 
 			Assert.Equal(3, changes);
 			Assert.Equal("Constant", ce.GetVarInfo().m_strFunction);
+
+			// A new range reaches the host too
+			((TextBox) typeof(CustomCurveEditor).GetField("textBoxCurveMax", Hidden).GetValue(ce)).Text = "2";
+			Assert.Equal(2.0f, ce.GetCurveMax());
+			Assert.Equal(4, changes);
 		}
 
 		[Fact]
