@@ -309,9 +309,7 @@ namespace DemoEditorIDE
 				// atof parses the longest numeric prefix of the ANSI string and returns 0.0 when
 				// there is none. Example: "2.5x" gives 2.5, and "abc" gives 0.
 				float f = (float)Module.atof( pStr );
-				IntPtr ptr;
-				ptr = new IntPtr( pStr );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pStr ) );
 				return f;
 			}
 		}
@@ -597,9 +595,7 @@ namespace DemoEditorIDE
 			{
 				sbyte *strres = (sbyte*)strPtr.ToPointer();
 				Module.ZALRABEX_FX_DemoFXReload( Module.ZALRABEX_FX_GetDemoFXIndexByName( strres ) );
-				IntPtr ptr;
-				ptr = new IntPtr( strres );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( strres ) );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -613,9 +609,7 @@ namespace DemoEditorIDE
 			{
 				sbyte *strres = (sbyte*)strPtr.ToPointer();
 				Module.ZALRABEX_Res_ReloadDemoResource( Module.ZALRABEX_Res_GetDemoResourceIndexByName( strres ) );
-				IntPtr ptr;
-				ptr = new IntPtr( strres );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( strres ) );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -673,26 +667,16 @@ namespace DemoEditorIDE
 						this.m_pDlgEditResource.RenameResource( new string(namestrres), new string(nameres2) );
 					}
 
-					IntPtr ptr4;
-					ptr4 = new IntPtr( nameres2 );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr4 );
-					IntPtr ptr3;
-					ptr3 = new IntPtr( fileres2 );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr3 );
-					IntPtr ptr2;
-					ptr2 = new IntPtr( addpathres2 );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( nameres2 ) );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( fileres2 ) );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( addpathres2 ) );
 				}
 
 				Module.delete( fileres );
 				Module.delete( addpathres );
 
-				IntPtr ptr;
-				ptr = new IntPtr( namestrres );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-				IntPtr ptr1;
-				ptr1 = new IntPtr( clsstrres );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( namestrres ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( clsstrres ) );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -789,9 +773,7 @@ namespace DemoEditorIDE
 			{
 				sbyte *str = (sbyte*)strPtr.ToPointer();
 				Module.ZALRABEX_Demo_Save( str );
-				IntPtr ptr;
-				ptr = new IntPtr( str );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( str ) );
 			}
 
 			UpdateEditor( 0.0f, -1 );
@@ -955,9 +937,7 @@ namespace DemoEditorIDE
 				{
 					sbyte *str = (sbyte*)strPtr.ToPointer();
 					Module.ZALRABEX_FX_DemoFXRemove( str );
-					IntPtr ptr;
-					ptr = new IntPtr( str );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( str ) );
 				}
 				// we do not trigger updates here
 			}
@@ -1064,21 +1044,13 @@ namespace DemoEditorIDE
 					}
 
 					// release strings
-					IntPtr ptr;
-					ptr = new IntPtr( pNameStr );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-					IntPtr ptr1;
-					ptr1 = new IntPtr( pFileStr );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
-					IntPtr ptr2;
-					ptr2 = new IntPtr( pAddpathStr );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pNameStr ) );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFileStr ) );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pAddpathStr ) );
 				}
 
 				// release class string
-				IntPtr ptr3;
-				ptr3 = new IntPtr( pClsStr );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr3 );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pClsStr ) );
 			}
 
 			UpdateEditor( -1.0f, -1 );
@@ -1136,9 +1108,7 @@ namespace DemoEditorIDE
 					{
 						bOk = true;
 					}
-					IntPtr ptr;
-					ptr = new IntPtr( pStr );
-					System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
+					System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pStr ) );
 					nNum++;
 				}while( !bOk );
 			}
@@ -1173,12 +1143,8 @@ namespace DemoEditorIDE
 				Timeline.AddTimeSlice( strFX, m_pNewTimeSlice.nBegin, m_pNewTimeSlice.nEnd, m_pNewTimeSlice.nLayer, m_pNewTimeSlice.pData, true );
 
 				// release strings
-				IntPtr ptr;
-				ptr = new IntPtr( pEffectName );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-				IntPtr ptr1;
-				ptr1 = new IntPtr( pFXName );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pEffectName ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFXName ) );
 			}
 			// The parameter tree is rebuilt for the new instance name so that it shows the effect
 			// just created.
@@ -1204,15 +1170,9 @@ namespace DemoEditorIDE
 				int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
 				Module.ZALRABEX_Var_SetFXVarValue( pFX, nVar, pStr );
 
-				IntPtr ptr;
-				ptr = new IntPtr( pFX );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-				IntPtr ptr1;
-				ptr1 = new IntPtr( pVar );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
-				IntPtr ptr2;
-				ptr2 = new IntPtr( pStr );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFX ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pVar ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pStr ) );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -1234,15 +1194,9 @@ namespace DemoEditorIDE
 				int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
 				Module.ZALRABEX_Var_SetFXVarValue( pFX, nVar, pStr );
 
-				IntPtr ptr;
-				ptr = new IntPtr( pFX );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-				IntPtr ptr1;
-				ptr1 = new IntPtr( pVar );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
-				IntPtr ptr2;
-				ptr2 = new IntPtr( pStr );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFX ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pVar ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pStr ) );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -1263,15 +1217,9 @@ namespace DemoEditorIDE
 				int nVar = Module.ZALRABEX_Var_GetFXVarIndexByName( pFX, pVar );
 				Module.ZALRABEX_Var_SetFXVarValue( pFX, nVar, pStr );
 
-				IntPtr ptr;
-				ptr = new IntPtr( pFX );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-				IntPtr ptr1;
-				ptr1 = new IntPtr( pVar );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
-				IntPtr ptr2;
-				ptr2 = new IntPtr( pStr );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFX ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pVar ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pStr ) );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -1293,15 +1241,9 @@ namespace DemoEditorIDE
 				int nVar = Module.ZALRABEX_Res_GetFXResourceIndexByName( pFX, pVar );
 				Module.ZALRABEX_Res_SetFXResourceValue( pFX, nVar, pResStr );
 
-				IntPtr ptr;
-				ptr = new IntPtr( pFX );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-				IntPtr ptr1;
-				ptr1 = new IntPtr( pVar );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
-				IntPtr ptr2;
-				ptr2 = new IntPtr( pResStr );
-				System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFX ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pVar ) );
+				System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pResStr ) );
 			}
 			UpdateEditor( -1.0f, -1 );
 		}
@@ -1322,12 +1264,8 @@ namespace DemoEditorIDE
 
 			Module.ZALRABEX_Var_EvaluateColorCurve( pFX, nVar, pfValuesOut, nValues, fStartTime, fEndTime );
 
-			IntPtr ptr;
-			ptr = new IntPtr( pFX );
-			System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
-			IntPtr ptr1;
-			ptr1 = new IntPtr( pVar );
-			System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
+			System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFX ) );
+			System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pVar ) );
 		}
 
 		// Numerical Editor pump
@@ -1351,18 +1289,10 @@ namespace DemoEditorIDE
 			// evaluation, so a change in them shows up on the next redraw.
 			Module.ZALRABEX_Var_EvaluateNumericCurve( pFX, nVar, pfFinalValuesOut, pfCurveValuesOut, pfFunctionValuesOut, nValues, fStartTime, fEndTime, pStrFunc, pStrOp );
 
-			IntPtr ptr3;
-			ptr3 = new IntPtr( pFX );
-			System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr3 );
-			IntPtr ptr2;
-			ptr2 = new IntPtr( pVar );
-			System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr2 );
-			IntPtr ptr1;
-			ptr1 = new IntPtr( pStrFunc );
-			System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr1 );
-			IntPtr ptr;
-			ptr = new IntPtr( pStrOp );
-			System.Runtime.InteropServices.Marshal.FreeHGlobal( ptr );
+			System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pFX ) );
+			System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pVar ) );
+			System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pStrFunc ) );
+			System.Runtime.InteropServices.Marshal.FreeHGlobal( new IntPtr( pStrOp ) );
 		}
 
 		private void PanelFXConfigContainer_Resize(object sender, System.EventArgs e)
