@@ -73,7 +73,7 @@ namespace DemoEditorIDE
 			this.menuEditPaste = new System.Windows.Forms.MenuItem();
 			this.menuEditDelete = new System.Windows.Forms.MenuItem();
 			this.menuEditSeparator = new System.Windows.Forms.MenuItem();
-			this.meuEditRestoreTimelineFocus = new System.Windows.Forms.MenuItem();
+			this.menuEditRestoreTimelineFocus = new System.Windows.Forms.MenuItem();
 			this.menuRes = new System.Windows.Forms.MenuItem();
 			this.menuResAddResource = new System.Windows.Forms.MenuItem();
 			this.menuResReloadAllResources = new System.Windows.Forms.MenuItem();
@@ -624,7 +624,7 @@ namespace DemoEditorIDE
 				this.menuEditPaste,
 				this.menuEditDelete,
 				this.menuEditSeparator,
-				this.meuEditRestoreTimelineFocus});
+				this.menuEditRestoreTimelineFocus});
 			this.menuEdit.Text = "&Edit";
 			this.menuEdit.Popup += new System.EventHandler(this.menuEdit_Popup);
 			this.menuEdit.Select += new System.EventHandler(this.MenuSelected);
@@ -656,12 +656,12 @@ namespace DemoEditorIDE
 			this.menuEditSeparator.Text = "-";
 			this.menuEditSeparator.Select += new System.EventHandler(this.MenuSelected);
 			// 
-			// meuEditRestoreTimelineFocus
+			// menuEditRestoreTimelineFocus
 			// 
-			this.meuEditRestoreTimelineFocus.Index = 4;
-			this.meuEditRestoreTimelineFocus.Text = "&Restore timeline focus";
-			this.meuEditRestoreTimelineFocus.Click += new System.EventHandler(this.meuEditRestoreTimelineFocus_Click);
-			this.meuEditRestoreTimelineFocus.Select += new System.EventHandler(this.MenuSelected);
+			this.menuEditRestoreTimelineFocus.Index = 4;
+			this.menuEditRestoreTimelineFocus.Text = "&Restore timeline focus";
+			this.menuEditRestoreTimelineFocus.Click += new System.EventHandler(this.menuEditRestoreTimelineFocus_Click);
+			this.menuEditRestoreTimelineFocus.Select += new System.EventHandler(this.MenuSelected);
 			// 
 			// menuRes
 			// 

@@ -65,7 +65,7 @@ namespace DemoEditorIDE
 		private System.Windows.Forms.MenuItem menuEditPaste;
 		private System.Windows.Forms.MenuItem menuEditDelete;
 		private System.Windows.Forms.MenuItem menuEditSeparator;
-		private System.Windows.Forms.MenuItem meuEditRestoreTimelineFocus;
+		private System.Windows.Forms.MenuItem menuEditRestoreTimelineFocus;
 		private System.Windows.Forms.MenuItem menuRes;
 		private System.Windows.Forms.MenuItem menuResAddResource;
 		private System.Windows.Forms.MenuItem menuResReloadAllResources;
@@ -726,7 +726,7 @@ namespace DemoEditorIDE
 				this.statusBarHelp.Text = "Pastes last copied effect/curve/color curve";
 			else if( sender == this.menuEditDelete )
 				this.statusBarHelp.Text = "Deletes active effect/curve/color curve";  
-			else if( sender == this.meuEditRestoreTimelineFocus )
+			else if( sender == this.menuEditRestoreTimelineFocus )
 				this.statusBarHelp.Text = "Restores timeline focus to make playback shortcuts available";  
 			else if( sender == this.menuResAddResource )
 				this.statusBarHelp.Text = "Adds an existing resource to the demo";
@@ -798,7 +798,7 @@ namespace DemoEditorIDE
 			this.Close();
 		}
 
-		private void meuEditRestoreTimelineFocus_Click(object sender, System.EventArgs e)
+		private void menuEditRestoreTimelineFocus_Click(object sender, System.EventArgs e)
 		{
 			this.TimeGuide.Focus();
 		}
