@@ -978,21 +978,21 @@ namespace DemoEditorControls
 			[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl)]
 			private static extern int atoi(sbyte* str);
 
-			private float MyStringToFloat(string @string)
+			private float MyStringToFloat(string pStrValue)
 			{
 				// The ANSI copy lives in unmanaged memory and is freed right after parsing. atof
 				// returns 0 for text it cannot parse, so bad input reads as 0.
-				sbyte* str = (sbyte*) Marshal.StringToHGlobalAnsi(@string).ToPointer();
+				sbyte* str = (sbyte*) Marshal.StringToHGlobalAnsi(pStrValue).ToPointer();
 				float r = (float) atof(str);
 				Marshal.FreeHGlobal(new IntPtr((void*)str));
 
 				return r;
 			}
 
-			private int MyStringToInt(string @string)
+			private int MyStringToInt(string pStrValue)
 			{
 				// This follows the same pattern, and atoi also yields 0 for text it cannot parse.
-				sbyte* str = (sbyte*) Marshal.StringToHGlobalAnsi(@string).ToPointer();
+				sbyte* str = (sbyte*) Marshal.StringToHGlobalAnsi(pStrValue).ToPointer();
 				int r = atoi(str);
 				Marshal.FreeHGlobal(new IntPtr((void*)str));
 

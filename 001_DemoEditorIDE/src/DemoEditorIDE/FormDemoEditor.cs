@@ -300,9 +300,9 @@ namespace DemoEditorIDE
 			return str;
 		}
 
-		private float MyStringToFloat(string @string)
+		private float MyStringToFloat(string pStrValue)
 		{
-			IntPtr strPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(@string);
+			IntPtr strPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(pStrValue);
 			unsafe
 			{
 				sbyte* pStr = (sbyte*)strPtr.ToPointer();

@@ -119,21 +119,21 @@ namespace DemoEditorIDE
 			return textBoxSoundtrack.Text;
 		}
 		//-----------------------------------------------------------------------------------
-		protected int MyStringToInt(string @string)
+		protected int MyStringToInt(string pStrValue)
 		{
 			// Text that is not a whole number (empty, letters, a fraction, out of range) reads
 			// as 0. Surrounding white space is allowed.
 			int nValue;
-			if (@string == null || !int.TryParse(@string.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out nValue))
+			if (pStrValue == null || !int.TryParse(pStrValue.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out nValue))
 				return 0;
 			return nValue;
 		}
 		//-----------------------------------------------------------------------------------
-		protected float MyStringToFloat(string @string)
+		protected float MyStringToFloat(string pStrValue)
 		{
 			// Text that is not a number reads as 0. The decimal separator is always a dot.
 			float fValue;
-			if (@string == null || !float.TryParse(@string.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out fValue))
+			if (pStrValue == null || !float.TryParse(pStrValue.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out fValue))
 				return 0.0f;
 			// NaN and the infinities parse ("NaN", "Infinity") but are no usable settings.
 			if (float.IsNaN(fValue) || float.IsInfinity(fValue))

@@ -131,30 +131,30 @@ namespace DemoEditorIDE
 			return comboBoxAspect.SelectedItem.ToString();
 		}
 		//-----------------------------------------------------------------------------------
-		protected int MyStringToInt(string @string)
+		protected int MyStringToInt(string pStrValue)
 		{
-			if (@string == null)
+			if (pStrValue == null)
 				return 0;
 
 			int nPos = 0;
-			int nLength = @string.Length;
+			int nLength = pStrValue.Length;
 
 			// '\t' through '\r' covers tab, line feed, vertical tab, form feed and carriage
 			// return.
-			while (nPos < nLength && (@string[nPos] == ' ' || (@string[nPos] >= '\t' && @string[nPos] <= '\r')))
+			while (nPos < nLength && (pStrValue[nPos] == ' ' || (pStrValue[nPos] >= '\t' && pStrValue[nPos] <= '\r')))
 				nPos++;
 
 			bool bNegative = false;
-			if (nPos < nLength && (@string[nPos] == '+' || @string[nPos] == '-'))
+			if (nPos < nLength && (pStrValue[nPos] == '+' || pStrValue[nPos] == '-'))
 			{
-				bNegative = @string[nPos] == '-';
+				bNegative = pStrValue[nPos] == '-';
 				nPos++;
 			}
 
 			long nValue = 0;
-			while (nPos < nLength && @string[nPos] >= '0' && @string[nPos] <= '9')
+			while (nPos < nLength && pStrValue[nPos] >= '0' && pStrValue[nPos] <= '9')
 			{
-				nValue = nValue * 10 + (@string[nPos] - '0');
+				nValue = nValue * 10 + (pStrValue[nPos] - '0');
 				// The cap stops the long from overflowing on long digit runs. It keeps
 				// int.MaxValue + 1 so that "-2147483648" still gives int.MinValue exactly.
 				if (nValue > (long)int.MaxValue + 1)
