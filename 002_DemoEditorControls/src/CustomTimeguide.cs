@@ -614,9 +614,9 @@ namespace DemoEditorControls
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-        protected void raise_OnBeginChangeTimePos(float i1) {
+        protected void raise_OnBeginChangeTimePos(float fTime) {
             if ((null != m_pOnBeginChangeTimePos)) {
-                m_pOnBeginChangeTimePos(i1);
+                m_pOnBeginChangeTimePos(fTime);
             }
         }
         #endregion
@@ -633,9 +633,9 @@ namespace DemoEditorControls
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-        protected void raise_OnEndChangeTimePos(float i1) {
+        protected void raise_OnEndChangeTimePos(float fTime) {
             if ((null != m_pOnEndChangeTimePos)) {
-                m_pOnEndChangeTimePos(i1);
+                m_pOnEndChangeTimePos(fTime);
             }
         }
         #endregion
@@ -652,9 +652,9 @@ namespace DemoEditorControls
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-        protected void raise_OnChangingTimePos(float i1) {
+        protected void raise_OnChangingTimePos(float fTime) {
             if ((null != m_pOnChangingTimePos)) {
-                m_pOnChangingTimePos(i1);
+                m_pOnChangingTimePos(fTime);
             }
         }
         #endregion
@@ -671,9 +671,9 @@ namespace DemoEditorControls
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-        protected void raise_OnTimeOffsetChange(int i1, int i2, int i3) {
+        protected void raise_OnTimeOffsetChange(int nPos, int nMin, int nMax) {
             if ((null != m_pOnTimeOffsetChange)) {
-                m_pOnTimeOffsetChange(i1, i2, i3);
+                m_pOnTimeOffsetChange(nPos, nMin, nMax);
             }
         }
         #endregion
