@@ -34,7 +34,7 @@ namespace DemoEditorControls
             m_nSnapPixels = 0;
             // Initial width is timeline length over milliseconds per pixel, rounded: 60 s * 1000 /
             // 20 ms = 3000 pixels.
-            m_nTimelineWidth = (int)((float)m_fTimeLength * 1000 / (m_nMilisecPerPixel) + 0.5f);
+            m_nTimelineWidth = (int)(m_fTimeLength * 1000 / (m_nMilisecPerPixel) + 0.5f);
             m_nOrder = 0;
 
             m_pMovingNode = null;
@@ -192,7 +192,7 @@ namespace DemoEditorControls
                         pNode.bExtreme = false;
 
                     // Node positions are in pixels relative to m_nXBegin, using the current zoom.
-                    pNode.nPos = TimeToPixels((float)(pfTimes[i]));
+                    pNode.nPos = TimeToPixels(pfTimes[i]);
                     pNode.nOrder = i;
 
                     m_pArrayColors.Add(pNode);
@@ -383,7 +383,7 @@ namespace DemoEditorControls
             CColorNode pIter;
             CColorNode pSelected;
             // Position relative to m_nXBegin, the same base as nPos.
-            int xl_x = WindowToPixels(x) - m_nXBegin;
+            int nPos = WindowToPixels(x) - m_nXBegin;
 
             pSelected = null;
 
@@ -397,7 +397,7 @@ namespace DemoEditorControls
                 // Hit box is ±5 pixels around the node and y 25..43. The loop does not stop, so
                 // the last matching node in the list wins. pbIsExtreme is written only on a hit,
                 // so the caller must initialise it.
-                if ((xl_x <= (pIter.nPos + 5)) && (xl_x >= (pIter.nPos - 5)) && ((y >= 25) && (y <= 43)))
+                if ((nPos <= (pIter.nPos + 5)) && (nPos >= (pIter.nPos - 5)) && ((y >= 25) && (y <= 43)))
                 {
                     *pbIsExtreme = pIter.bExtreme;
                     pSelected = pIter;
@@ -632,11 +632,11 @@ namespace DemoEditorControls
 
                 CColorNode node;
 
-                System.Collections.IEnumerator e1 = m_pArrayColors.GetEnumerator();
+                System.Collections.IEnumerator enumNodes = m_pArrayColors.GetEnumerator();
 
-                while (e1.MoveNext())
+                while (enumNodes.MoveNext())
                 {
-                    node = e1.Current as CColorNode;
+                    node = enumNodes.Current as CColorNode;
 
                     PointF[] points = new PointF[3];
                     points[0] = new PointF(node.nPos + nWindowXBegin, 25);
@@ -646,10 +646,7 @@ namespace DemoEditorControls
                     m_pGraphics.FillPolygon(Brushes.LightGray, points);
                     m_pGraphics.DrawPolygon(Pens.Black, points);
 
-                    Color color;
-                    color = node.color;
-
-                    SolidBrush brush = new SolidBrush(color);
+                    SolidBrush brush = new SolidBrush(node.color);
 
                     // Node marker: a triangle from y 25 to 33 above a 10x10 swatch box from y 33
                     // to 43. GetColorNode uses the same band for hit testing.
@@ -820,12 +817,11 @@ namespace DemoEditorControls
                 Point point = new Point();
 
                 // Centres the message in the area right of the options panel.
-                SizeF size3 = m_pGraphics.MeasureString(message, this.Font);
+                SizeF size = m_pGraphics.MeasureString(message, this.Font);
 
-                point.X = (base.Width - m_nLeftMargin) / 2 - ((int)size3.Width) / 2;
-                SizeF size4 = m_pGraphics.MeasureString(message, this.Font);
+                point.X = (base.Width - m_nLeftMargin) / 2 - ((int)size.Width) / 2;
 
-                point.Y = (base.Height / 2) - ((int)size4.Height) / 2;
+                point.Y = (base.Height / 2) - ((int)size.Height) / 2;
 
 
                 PointF pDest = (PointF)point;
@@ -847,7 +843,7 @@ namespace DemoEditorControls
 
                 // Marks are placed from absolute timeline pixels without adding m_nXBegin, unlike
                 // the colour nodes. Lines at window x 0 or left of it are skipped.
-                pixels = (int)PixelsToWindow(TimeToPixels(pMark.fTime));
+                pixels = PixelsToWindow(TimeToPixels(pMark.fTime));
 
                 if (pixels > 0)
                 {
@@ -863,7 +859,7 @@ namespace DemoEditorControls
             }
 
             //Draw Check point
-            pixels = (int)PixelsToWindow(TimeToPixels(m_fTimeCheckpoint));
+            pixels = PixelsToWindow(TimeToPixels(m_fTimeCheckpoint));
 
             if (pixels > 0)
             {
@@ -878,7 +874,7 @@ namespace DemoEditorControls
             }
 
             //Draw time vertical
-            pixels = (int)PixelsToWindow(TimeToPixels(m_fTimeVerticalGuide));
+            pixels = PixelsToWindow(TimeToPixels(m_fTimeVerticalGuide));
 
             if (pixels > 0)
             {
@@ -973,6 +969,6 @@ namespace DemoEditorControls
         /// The arguments are the output buffer, the column count, and the start and end time in
         /// seconds.
         /// </summary>
-        unsafe protected void raise_OnCurveEvaluation(float* i1, int i2, float i3, float i4) { if (OnCurveEvaluation != null) OnCurveEvaluation(i1, i2, i3, i4); }
+        unsafe protected void raise_OnCurveEvaluation(float* pfValuesOut, int nValues, float fStartTime, float fEndTime) { if (OnCurveEvaluation != null) OnCurveEvaluation(pfValuesOut, nValues, fStartTime, fEndTime); }
     };
 }
