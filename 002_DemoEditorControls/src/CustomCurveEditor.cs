@@ -392,13 +392,13 @@ namespace DemoEditorControls
 				if (m_nSnapPixels > 1) {
 					// Rounds to the nearer multiple of the step, with ties going down: with step
 					// 10, 23 and 25 give 20, and 27 gives 30.
-					int division = value - value % m_nSnapPixels;
-					int division2 = m_nSnapPixels + division;
+					int low = value - value % m_nSnapPixels;
+					int high = m_nSnapPixels + low;
 
-					if ((value - division) <= (division2 - value)) {
-						return division;
+					if ((value - low) <= (high - value)) {
+						return low;
 					} else {
-						return division2;
+						return high;
 					}
 				} else {
 					return value;
@@ -984,7 +984,7 @@ namespace DemoEditorControls
 				// returns 0 for text it cannot parse, so bad input reads as 0.
 				sbyte* str = (sbyte*) Marshal.StringToHGlobalAnsi(pStrValue).ToPointer();
 				float r = (float) atof(str);
-				Marshal.FreeHGlobal(new IntPtr((void*)str));
+				Marshal.FreeHGlobal(new IntPtr(str));
 
 				return r;
 			}
@@ -994,7 +994,7 @@ namespace DemoEditorControls
 				// This follows the same pattern, and atoi also yields 0 for text it cannot parse.
 				sbyte* str = (sbyte*) Marshal.StringToHGlobalAnsi(pStrValue).ToPointer();
 				int r = atoi(str);
-				Marshal.FreeHGlobal(new IntPtr((void*)str));
+				Marshal.FreeHGlobal(new IntPtr(str));
 
 				return r;
 			}
@@ -1189,9 +1189,7 @@ namespace DemoEditorControls
 					m_bIgnoreEvents = true;
 
 					// create new randomic value
-					Random rand;
-					DateTime t = DateTime.Now;
-					rand = new Random((int) t.Ticks);
+					Random rand = new Random((int) DateTime.Now.Ticks);
 					m_pVarInfo.m_nFuncRandomSeed = rand.Next();
 					textBoxMod4.Text = m_pVarInfo.m_nFuncRandomSeed.ToString();
 
