@@ -519,9 +519,7 @@ namespace DemoEditorControls
         /// </summary>
         public int GetSlicesAreaWidth()
         {
-            Rectangle pRect;
-            pRect = ClientRectangle;
-            return pRect.Width - m_nArea1Width - scrollTimeline.Width;
+            return ClientRectangle.Width - m_nArea1Width - scrollTimeline.Width;
         }
 
         public int GetTimePixelsWidth()
@@ -641,39 +639,39 @@ namespace DemoEditorControls
 
 		public bool DeleteActiveTimeSlice()
 		{
-			CTimeSliceNode pPrev, pNext;
+			CTimeSliceNode pPrev, pNode;
 
-            pNext = null;
+            pNode = null;
             for (IEnumerator iter = m_pArraySlices.GetEnumerator(); iter.MoveNext(); )
             {
-                pPrev = pNext;
-                pNext = (CTimeSliceNode) iter.Current;
+                pPrev = pNode;
+                pNode = (CTimeSliceNode) iter.Current;
 
                 // The method returns right after Remove, so the enumerator is never advanced over
                 // the modified list, which would throw.
-                if (m_pActiveSlice == pNext)
+                if (m_pActiveSlice == pNode)
                 {
                     // Found
                     
                     // Callback for erasing
-                    raise_OnEraseTimeSlice(pNext, false);
+                    raise_OnEraseTimeSlice(pNode, false);
 
                     // Reset mouse stuff if necessary
-                    if (m_pActiveSlice == pNext)
+                    if (m_pActiveSlice == pNode)
                     {
                         m_pActiveSlice = null;
                     }
-                    if (m_pMovingSlice == pNext)
+                    if (m_pMovingSlice == pNode)
                     {
                         m_pMovingSlice = null;
                     }
                     m_bMovingIsNewSlice = false;
 
                     // Remove
-                    m_pArraySlices.Remove(pNext);
+                    m_pArraySlices.Remove(pNode);
 
                     // Reset selection to prev
-                    m_pActiveSlice = (CTimeSliceNode) pPrev;
+                    m_pActiveSlice = pPrev;
 
                     // Selection change
                     raise_OnTimeSliceSelChange(m_pActiveSlice);
@@ -790,18 +788,18 @@ namespace DemoEditorControls
             if (m_nSnapPixels > 1)
             {
                 // Get closest lattice point
-                int nSnappedValue, nOther;
+                int nLeft, nRight;
                 // Nearest multiple of the snap step, with ties rounding down. With a step of 5, 12
                 // gives 10 and 13 gives 15; with 4, 6 gives 4.
-                nSnappedValue = value - (value % m_nSnapPixels);
-                nOther = m_nSnapPixels + nSnappedValue;
-                if ((value - nSnappedValue) <= (nOther-value))
+                nLeft = value - (value % m_nSnapPixels);
+                nRight = m_nSnapPixels + nLeft;
+                if ((value - nLeft) <= (nRight-value))
                 {
-                    return nSnappedValue;
+                    return nLeft;
                 }
                 else
                 {
-                    return nOther;
+                    return nRight;
                 }
             }
             else
@@ -948,13 +946,13 @@ namespace DemoEditorControls
 				pGraphics.FillRectangle(Brushes.DarkGray, 0, 0, m_nArea1Width, Height);
 	            
 				// Layer title and setup
-				int x = 0;
+				int nRow = 0;
 				nY = -(m_nYOffset % m_nLayerHeight);
-				if (x < m_nLayerCount)
+				if (nRow < m_nLayerCount)
 				{
 					while (nY < Height)
 					{
-						nLayer = (m_nYOffset / m_nLayerHeight) + x;
+						nLayer = (m_nYOffset / m_nLayerHeight) + nRow;
 	
 						// Line
 						pGraphics.DrawRectangle(Pens.Black, 0, nY, m_nArea1Width, m_nLayerHeight);
@@ -965,7 +963,6 @@ namespace DemoEditorControls
 
 						SizeF szStr = pGraphics.MeasureString(strText, Font);
 						int nXpos = (int) ((m_nArea1Width - szStr.Width) * 0.5f);
-						szStr = pGraphics.MeasureString(strText, Font);
 						// Multiplying by -0.5 and subtracting centres the text vertically in the
 						// row: a 13 px text in a 22 px row gives nY + 4.
 						int nYpos = nY - (int) ((m_nLayerHeight - szStr.Height) * -0.5f);
@@ -976,8 +973,8 @@ namespace DemoEditorControls
 						m_nShowCheckBoxSize = 12;
 						// The box is centred in the gap left of the title: a title starting at x
 						// 45 gives a box at 22 - 6 = 16.
-						m_nShowCheckBoxX = (int)(nXpos / 2) - (int)(m_nShowCheckBoxSize/2); 
-						m_nShowCheckBoxY = (int)(m_nLayerHeight - m_nShowCheckBoxSize)/2;
+						m_nShowCheckBoxX = nXpos / 2 - m_nShowCheckBoxSize/2; 
+						m_nShowCheckBoxY = (m_nLayerHeight - m_nShowCheckBoxSize)/2;
 						pGraphics.FillRectangle(Brushes.White, m_nShowCheckBoxX, m_nShowCheckBoxY+nY, m_nShowCheckBoxSize, m_nShowCheckBoxSize);
 						pGraphics.DrawRectangle(Pens.Black, m_nShowCheckBoxX, m_nShowCheckBoxY+nY, m_nShowCheckBoxSize, m_nShowCheckBoxSize);
 						if(GetLayerShowState(nLayer))
@@ -989,9 +986,9 @@ namespace DemoEditorControls
 						
 
 						// Next
-						x++;
+						nRow++;
 						nY += m_nLayerHeight;
-						if (x >= m_nLayerCount)
+						if (nRow >= m_nLayerCount)
 							break;
 					}
 				}
@@ -1004,13 +1001,13 @@ namespace DemoEditorControls
 				}
 				
 				// Time marks
-				foreach (CTimeMark pNode in m_pArrayTimeMarks)
+				foreach (CTimeMark pTimeMark in m_pArrayTimeMarks)
 				{
-                    int nTime = PixelsToWindow(TimeToPixels(pNode.fTime));
+                    int nMarkX = PixelsToWindow(TimeToPixels(pTimeMark.fTime));
 					// Lines at or left of the title column edge are not drawn, so they never
 					// overlap the layer titles.
-					if (nTime > m_nArea1Width)
-						pGraphics.DrawLine(Pens.Green, new Point(nTime, 0), new Point(nTime, Height));
+					if (nMarkX > m_nArea1Width)
+						pGraphics.DrawLine(Pens.Green, new Point(nMarkX, 0), new Point(nMarkX, Height));
 				}
 
 				// Checkpoint
@@ -1066,14 +1063,14 @@ namespace DemoEditorControls
 
 		private void DrawTimeSlice(CTimeSliceNode pNode, Graphics pGraphics)
 		{
-			int nBegin, nEnd;
+			int nBegin, nKnotRadius;
 			int nWidth = pNode.nEnd - pNode.nBegin;
             nBegin = PixelsToWindow(pNode.nBegin);
 
             int nEndBorderLine = nBegin + nWidth;
 
 			// Knots and top/bottom passthru bars
-			nEnd = m_nTimeSliceHeight/2;
+			nKnotRadius = m_nTimeSliceHeight/2;
 
             // Centres the slice bar vertically in its layer row: (22 - 14) / 2 = 4 px below the
             // row top.
@@ -1090,30 +1087,25 @@ namespace DemoEditorControls
             }
 
 			// The centre bar runs from knot centre to knot centre: the width minus two radii.
-			int nWidthCenter = nWidth-(nEnd*2);
-			pGraphics.FillRectangle(backBrush, nBegin + nEnd, nTopY, nWidthCenter, m_nTimeSliceHeight);
-			pGraphics.DrawRectangle(Pens.Black, nBegin + nEnd, nTopY, nWidthCenter, m_nTimeSliceHeight);
+			int nWidthCenter = nWidth-(nKnotRadius*2);
+			pGraphics.FillRectangle(backBrush, nBegin + nKnotRadius, nTopY, nWidthCenter, m_nTimeSliceHeight);
+			pGraphics.DrawRectangle(Pens.Black, nBegin + nKnotRadius, nTopY, nWidthCenter, m_nTimeSliceHeight);
             
-			pGraphics.FillEllipse(Brushes.Gray, nBegin, nTopY, nEnd*2, nEnd*2);
-			int nWidthRight = nEndBorderLine - (nEnd * 2);
-			pGraphics.FillEllipse(Brushes.Gray, nWidthRight, nTopY, nEnd*2, nEnd*2);
+			pGraphics.FillEllipse(Brushes.Gray, nBegin, nTopY, nKnotRadius*2, nKnotRadius*2);
+			int nRightKnotX = nEndBorderLine - (nKnotRadius * 2);
+			pGraphics.FillEllipse(Brushes.Gray, nRightKnotX, nTopY, nKnotRadius*2, nKnotRadius*2);
 
-			pGraphics.DrawEllipse(Pens.Black, nBegin, nTopY, nEnd*2, nEnd*2);
-			pGraphics.DrawEllipse(Pens.Black, nWidthRight, nTopY, nEnd*2, nEnd*2);
+			pGraphics.DrawEllipse(Pens.Black, nBegin, nTopY, nKnotRadius*2, nKnotRadius*2);
+			pGraphics.DrawEllipse(Pens.Black, nRightKnotX, nTopY, nKnotRadius*2, nKnotRadius*2);
             
 			// Name of the slice (if there's space available)
 			if (pNode.nBegin + m_nTimeSliceHeight  < pNode.nEnd - m_nTimeSliceHeight)
 			{
-				SizeF sz = pGraphics.MeasureString(pNode.pStrName, Font);
-				float fW = sz.Width;
-				sz = pGraphics.MeasureString(pNode.pStrName, Font);
-				float fH = sz.Height;
-
 				RectangleF rc = new RectangleF();
-				rc.X = nEnd*2 + nBegin;
+				rc.X = nKnotRadius*2 + nBegin;
 				rc.Y = nTopY + 1.0f;
-				rc.Width = (nWidth-(nEnd<<2));
-				rc.Height = (nEnd*2) - 2;
+				rc.Width = (nWidth-(nKnotRadius<<2));
+				rc.Height = (nKnotRadius*2) - 2;
 				StringFormat format = new StringFormat();
 				format.Alignment = StringAlignment.Center;
 				pGraphics.DrawString(pNode.pStrName, Font, Brushes.White, rc, format);
