@@ -231,7 +231,7 @@ internal class Module
 	public unsafe static extern int ZALRABEX_Res_GetDemoResourceAddPath(int i, sbyte* pszOut);
 
 	[DllImport("DemoEditorDll.dll")]
-	public unsafe static extern bool ZALRABEX_Res_ChangeDemoResourceFileAndPath(int i, sbyte* szName, sbyte* szAddPath);
+	public unsafe static extern bool ZALRABEX_Res_ChangeDemoResourceFileAndPath(int i, sbyte* szFile, sbyte* szAddPath);
 
 	[DllImport("DemoEditorDll.dll")]
 	public unsafe static extern int ZALRABEX_Demo_GetSoundtrack(sbyte* pszOut);
@@ -265,16 +265,16 @@ internal class Module
 	/// Reads the timing and layer of the effect last copied with ZALRABEX_FX_DemoFXCopy.
 	/// </summary>
 	[DllImport("DemoEditorDll.dll")]
-	public unsafe static extern bool ZALRABEX_FX_GetCopiedFXParameters(float* fBegin, float* fEnd, int* nLayer);
+	public unsafe static extern bool ZALRABEX_FX_GetCopiedFXParameters(float* pfBegin, float* pfEnd, int* pnLayer);
 
 	[DllImport("DemoEditorDll.dll")]
 	public unsafe static extern int ZALRABEX_FX_GetCopiedFXName(sbyte* pszOut);
 
 	/// <summary>
-	/// fTime and nLayer place the pasted copy; newFXName is the name the copy will get.
+	/// fTime and nLayer place the pasted copy; szNewFXName is the name the copy will get.
 	/// </summary>
 	[DllImport("DemoEditorDll.dll")]
-	public unsafe static extern bool ZALRABEX_FX_DemoFXPaste(sbyte* newFXName, float fTime, int nLayer);
+	public unsafe static extern bool ZALRABEX_FX_DemoFXPaste(sbyte* szNewFXName, float fTime, int nLayer);
 
 	[DllImport("DemoEditorDll.dll")]
 	public static extern bool ZALRABEX_Res_ReloadDemoResource(int i);
@@ -375,7 +375,7 @@ internal class Module
 	public static extern bool ZALRABEX_Demo_Render(float fTime);
 
 	[DllImport("DemoEditorDll.dll")]
-	public unsafe static extern bool ZALRABEX_Demo_WindowToNormalizedViewport(int nX, int nY, float* fX, float* fY);
+	public unsafe static extern bool ZALRABEX_Demo_WindowToNormalizedViewport(int nX, int nY, float* pfX, float* pfY);
 
 	[DllImport("DemoEditorDll.dll")]
 	public static extern bool ZALRABEX_FX_DemoFXPasteAvailable();
@@ -389,15 +389,15 @@ internal class Module
 	/// </summary>
 	[DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern double atof(sbyte* p0);
+	public unsafe static extern double atof(sbyte* szString);
 
 	[DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern int atoi(sbyte* p0);
+	public unsafe static extern int atoi(sbyte* szString);
 
 	[DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern int strcmp(sbyte* p0, sbyte* p1);
+	public unsafe static extern int strcmp(sbyte* szString1, sbyte* szString2);
 
 	/// <summary>
 	/// Counts bytes up to the first NUL, so the pointer must reference a terminated buffer or the
@@ -405,11 +405,11 @@ internal class Module
 	/// </summary>
 	[DllImport("msvcrt.dll", CallingConvention=CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern uint strlen(sbyte* p0);
+	public unsafe static extern uint strlen(sbyte* szString);
 
 	[DllImport("MSVCM70.dll", CallingConvention=CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern void delete(void* p0);
+	public unsafe static extern void delete(void* pMemory);
 
 	/// <summary>
 	/// Memory returned here comes from the native C++ heap and must be released with delete below,
@@ -418,7 +418,7 @@ internal class Module
 	/// </summary>
 	[DllImport("MSVCM70.dll", CallingConvention=CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern void* @new(uint p0);
+	public unsafe static extern void* @new(uint nBytes);
 
 	/// <summary>
 	/// Entry point of the native C runtime; it is declared here only as a symbol to bind to.

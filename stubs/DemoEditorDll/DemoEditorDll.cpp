@@ -921,10 +921,10 @@ cbool ZALRABEX_Res_ConfigDemoResource(int i, sbyte* szName, sbyte* szFile, sbyte
     r->addpath = szAddPath ? szAddPath : "";
     return 1;
 }
-cbool ZALRABEX_Res_ChangeDemoResourceFileAndPath(int i, sbyte* szName, sbyte* szAddPath) {  // szName is the file
+cbool ZALRABEX_Res_ChangeDemoResourceFileAndPath(int i, sbyte* szFile, sbyte* szAddPath) {
     Resource* r = resAt(i);
     if (!r) return 0;
-    r->file = szName ? szName : "";
+    r->file = szFile ? szFile : "";
     r->addpath = szAddPath ? szAddPath : "";
     return 1;
 }
