@@ -5,6 +5,6 @@ internal class EditorMessageFilter : IMessageFilter
     public virtual bool PreFilterMessage(ref Message m)
     {
         // Returning true consumes the message so it is never dispatched.
-        return CIdleHandler.s_pForm.OnNotifyWindowsMessage(ref m) == true;
+        return CIdleHandler.s_pForm.OnNotifyWindowsMessage(ref m);
     }
 };

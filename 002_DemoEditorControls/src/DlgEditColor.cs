@@ -41,10 +41,10 @@ namespace DemoEditorControls
 		/// Sets both radios; while visible, each one whose state changes raises
 		/// OnRadioButtonChanged, so one call can notify twice.
 		/// </summary>
-		public bool SetConstant ( bool bTrue )
+		public bool SetConstant ( bool bConstant )
 		{
-			radioConstant.Checked = bTrue ;
-			radioColorEditor.Checked = !bTrue ;
+			radioConstant.Checked = bConstant ;
+			radioColorEditor.Checked = !bConstant ;
 
 			return true ;
 		}
@@ -76,9 +76,9 @@ namespace DemoEditorControls
 			int r, g, b ;
 			// Truncates, then clamps to 0-255: 0.5 gives 127, 1.2 gives 255, -0.1 gives 0. Reading
 			// 0.5 back returns 127/255, about 0.498.
-			r = (int)(float)(fRed * 255f) ;
-			g = (int)(float)(fGreen * 255f) ;
-			b = (int)(float)(fBlue * 255f) ;
+			r = (int)(fRed * 255f) ;
+			g = (int)(fGreen * 255f) ;
+			b = (int)(fBlue * 255f) ;
 			if ( r < 0 )
 				r = 0 ;
 			if ( r > 255 )

@@ -39,10 +39,10 @@ namespace DemoEditorControls
 		/// bLocked disables the curve editor radio so the user can't leave constant mode; both
 		/// radios are set, so while visible this can raise OnRadioButtonChanged twice.
 		/// </summary>
-		public bool SetConstant ( bool bTrue, bool bLocked )
+		public bool SetConstant ( bool bConstant, bool bLocked )
 		{
-			radioConstant.Checked = bTrue ;
-			radioCurveEditor.Checked = !bTrue ;
+			radioConstant.Checked = bConstant ;
+			radioCurveEditor.Checked = !bConstant ;
 			radioCurveEditor.Enabled = !bLocked ;
 
 			return true ;
